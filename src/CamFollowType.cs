@@ -1,0 +1,16 @@
+using UnityEngine;
+using DG.Tweening;
+
+public enum CamFollowType 
+{
+	/// <summary>
+	/// Normal is 0, the default camera follow for an unset field.
+	/// </summary>
+	Normal,
+	Below,
+	Near,
+	Far,
+	High,
+	left,
+	right
+}

@@ -1,0 +1,163 @@
+using UnityEngine;
+using DG.Tweening;
+using Welderex;
+using MiniJSON;
+using Facebook;
+using Facebook.MiniJSON;
+
+/// <summary>
+/// EI_NORMAL is 0, so an unset field of this type means normal.
+/// </summary>
+public enum EInstantiatorType
+{
+	EI_NORMAL,
+	EI_TUTORIAL
+}
+
+//These types must be ordered
+public enum InteractiveObjType
+{
+	/// <summary>
+	/// Value equals position: Banana is 0, BigStar 41, BeachUmbrella_Animated 131. Append new types
+	/// after the last so earlier values keep their numbers.
+	/// </summary>
+	Banana,
+	BunchBananas,
+	rdBlock1,
+	MackTruckChevsBack,
+	AnimTrigger,
+	Motorbike,
+	Ramp,
+	BusYellow,
+	BusRed,
+	CarCabriolet,
+	CarGreen,
+	CarRed,
+	SpyCar1,
+	SpyCar2,
+	PickGreen,
+	PickOrange,
+	Truck,
+	SimleTraffic,
+	GarbageTruckChevsBack,
+	GarbageTruckChevsDown,
+	bus_red1,
+	RoadblockL,
+	RoadblockR,
+	RoadblockDown,
+	RoadblockUp,
+	SimleTrafficWithCarAnimLR,
+	TrafficCone,
+	ThinButtonTrigger,
+	VanPurple,
+	VanYellow,
+	FlyButtonTrigger,
+	MotorBike02Rider,
+	TruckWoodDown,
+	TruckWoodBack,
+	MackTruck2ChevsDown,
+	Trolley,
+	SubwayTrain,
+	MackTruckChevsDown,
+	Containter,
+	IceCreamVan,
+	BanaCar,
+	BigStar,
+	/// <summary>
+	/// Power-up triggers are not contiguous: these run 42 to 48, while SlowTime_1 and DoublePoints
+	/// sit at 110 and 111.
+	/// </summary>
+	PowerUpTriggerTurboBumper,
+	PowerUpTriggerSlowTime,
+	PowerUpTriggerGainHealth,
+	PowerUpTriggerMagnet,
+	PowerUpTriggerHorn,
+	PowerUpTriggerAutoMorph,
+	PowerUpTriggerGhost,
+	CrossingTraffic,
+	SimleTraffic2,
+	CrossingTrafficSkinny,
+	SimleTraffic3,
+	SimleTrafficWithCarAnimLR2,
+	TEST_GROUPING_OBJ,
+	Platform,
+	PlatformGoingUp,
+	InvisiblePlatform,
+	TruckLowbed,
+	MackTruck2ChevsDownNoAnim,
+	Down_CrossingTruffic1,
+	TrafficUpComing1,
+	TrafficSubGoingForward,
+	Down_CrossingTrafficFromLeft,
+	DirtPile,
+	/// <summary>
+	/// Tip entries span 65 to 75, but linea at 71 falls between them.
+	/// </summary>
+	TipHeightMin,
+	TipHeightMax,
+	TipLeft,
+	TipRight,
+	TipThin,
+	TipLeft_Trigger,
+	linea,
+	TipUp,
+	TipRight_Trigger,
+	TipThin_Trigger,
+	TipDown,
+	CostomPath,
+	MotorBike_002_rider,
+	IceCreamVanAnim,
+	GarbageTruckLosingTrash,
+	Garbage1,
+	Hay_Medium,
+	Horse_Wagon1,
+	Tractor_01,
+	Cow,
+	MackTruckChiken,
+	Chiken,
+	Scaffold_Ramp,
+	Scaffold_platform,
+	Scaffold,
+	cement_block,
+	Scaffold_platformOBS,
+	SubwayTrain_Green,
+	subway_train_02,
+	subway_train_01_1,
+	MotoBike_002,
+	MotoBike_02,
+	BeachBall,
+	BeachUmbrella,
+	Surfboard_Small,
+	Surfboard_Big,
+	Truck_lowbed,
+	CrossingTruffic1_Country,
+	Cow_CrossingTruffic1,
+	MackTruckChikenLossingChikens,
+	PickGreenAnim,
+	RailRoadCrossing,
+	RailRoadCrossing_arm,
+	road_rail_straight_slice_c,
+	BananaCarAnimated,
+	PowerUpTriggerSlowTime_1,
+	PowerUpTriggerDoublePoints,
+	LowbedTruckLosingBikes,
+	Truck_LowBed,
+	MotoBike_03,
+	cement_block_1,
+	Hay_Small,
+	MackTruckChikenLossing_Hay_Small,
+	Hay_Large,
+	MackTruck_Hay_Small,
+	MackTruck_Tractor_01,
+	MackTruck_Lossing_Tractor_01,
+	Tractor_02,
+	CarGreen_Animated,
+	CarRed_Animated,
+	VanYellow_Animated,
+	Truck_Animated,
+	SpyCar_Animated,
+	Trolley_Animated_FromRright,
+	Trolley_Animated_FromLeft,
+	BeachBall_Animated,
+	BeachUmbrella_Animated
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using MiniJSON;
+
+
+
+public enum FlurryGender
+{
+	/// <summary>
+	/// MALE is 0, so an unassigned gender field reads as MALE.
+	/// </summary>
+	MALE,
+	FEMALE
+}

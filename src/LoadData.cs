@@ -1,0 +1,8 @@
+using UnityEngine;
+using Welderex;
+
+/// <summary>
+/// Attaches no behaviour.
+/// </summary>
+public class LoadData : MonoBehaviour {
+}

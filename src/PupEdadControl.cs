@@ -1,0 +1,74 @@
+using UnityEngine;
+
+/// <summary>
+/// Age check pop-up: decides whether gameplay recording is enabled and records that the check was
+/// shown.
+/// </summary>
+public class PupEdadControl : MonoBehaviour {
+
+    public TextMesh Edad;
+    private TouchScreenKeyboard mKeyboard;
+    private bool mIsKBOpen;
+
+    private int mEdad;
+
+    void awake()
+    {
+        
+    }
+    
+    // Update is called once per frame
+    void Update()
+    {
+
+        if (Input.GetMouseButtonDown(0))
+        {
+            ProcessGUITouch(Input.mousePosition);
+        }
+        
+    }
+
+    void ProcessGUITouch(Vector2 userPos)
+    {
+        RaycastHit hit;
+        if (Physics.Raycast(Camera.mainCamera.ScreenPointToRay(userPos.ToV3()), out hit, Camera.main.far))
+        {
+            switch (hit.transform.name)
+            {
+                case "Edad":
+                    OpenKeyBoard();
+                    break;
+                case "Continue":
+                    CloseEdadPopUp();
+                    break;
+            }
+        }
+    }
+
+    void OpenKeyBoard()
+    {
+        if (!mIsKBOpen)
+        {
+            
+        }
+    }
+
+    void CloseEdadPopUp()
+    {
+        // An age of 0 means none was entered, so Continue does nothing.
+        if (mEdad == 0) return;
+
+        // Recording is only enabled for ages 13 and up.
+        if (mEdad >= 13)
+        {
+            GameController.Instance.GPlayData.SetEveryPlayToActive();
+        }
+        else
+        {
+            GameController.Instance.GPlayData.SetEveryPlayToInactive();
+        }
+
+        GameController.Instance.GPlayData.SetShownEdadPopUp();
+        Destroy(this.gameObject);
+    }
+}

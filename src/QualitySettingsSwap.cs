@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members, so attaching it changes nothing.
+/// </summary>
+public class QualitySettingsSwap : MonoBehaviour {
+}

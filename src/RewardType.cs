@@ -1,0 +1,4 @@
+/// <summary>
+/// Values are implicit, so POWERUP (0) is the default, not an empty reward.
+/// </summary>
+public enum RewardType { POWERUP, BANANAS, UPGRADE }

@@ -1,0 +1,4 @@
+/// <summary>
+/// EnterTrigger is 0 and therefore the default for an unset field.
+/// </summary>
+public enum SubwayToogleType { EnterTrigger, ExitTrigger }

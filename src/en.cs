@@ -1,0 +1,13 @@
+using UnityEngine;
+using Welderex;
+using MiniJSON;
+
+/// <summary>
+/// Internal, so visible only within this assembly; declares no state.
+/// </summary>
+internal class en
+{
+	public en ()
+	{
+	}
+}
