@@ -1,0 +1,21 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts in a new engine world, with the game's build list and a phone screen.</summary>
+public abstract class GameTest : IDisposable
+{
+	protected GameTest()
+	{
+		UnityHost.Reset();
+		UnityHost.SetBuildList("intro", "menu", "loading", "game", "store", "results", "settings", "credits", "about", "missions", "achievements");
+		UnityHost.SetScreen(640, 960);
+	}
+
+	public void Dispose()
+	{
+		Assert.Empty(UnityHost.Exceptions);
+	}
+}
