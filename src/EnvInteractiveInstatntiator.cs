@@ -1,9 +1,5 @@
 using UnityEngine;
-using DG.Tweening;
 using Welderex;
-using MiniJSON;
-using Facebook;
-using Facebook.MiniJSON;
 
 /// <summary>
 /// EI_NORMAL is 0, so an unset field of this type means normal.

@@ -106,7 +106,7 @@ public class HookReward : MonoBehaviour {
 				int amount = item.quantity_or_level;
 
 				// ITEM adds to the stock. UPGRADE sets the level directly.
-				if( itemType ==  RewardType.ITEM ) {
+				if( itemType ==  RewardType.POWERUP ) {
 					int currAmount = GameController.Instance.GPlayData.GetStockForPowerUp( pupType );
 					GameController.Instance.GPlayData.SetStockForPowerUp( pupType, currAmount + amount );
 				} else

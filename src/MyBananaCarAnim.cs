@@ -1,5 +1,4 @@
 using UnityEngine;
-using MiniJSON;
 
 public enum ObsCrashType {
 	blueTrucks,
@@ -15,6 +14,6 @@ public enum ObsCrashType {
 
 public delegate void VoidCallback();  
 
-public delegate void SpeedCallback(Car me,float velocity);  
+public delegate void SpeedCallback(FlatMorphCar me,float velocity);  
 
 public delegate void SetObsCrashTypeCB(ObsCrashType value);

@@ -60,7 +60,7 @@ public class GameplayData {
         {
             // Every other enum value gets keys "<name>dmb_stock" and "<name>dmb_level"; renaming
             // an enum member orphans its saved data.
-            if( pupvalues[i] == PowerUpType.none ) continue;//ignore none type     
+            if( pupvalues[i] == PowerUpType.None ) continue;//ignore none type     
                
             string PupTypeString = pupvalues[i].ToString();
             string stockkey = PupTypeString + stockendKey;

@@ -9,7 +9,7 @@ public class SuwbayToogleTrigger : MonoBehaviour {
 			FlatMorphCar.Instance.IsInState(CarStateType.landing)) return;		
 		
 		if (other.CompareTag("Player")) {
-			if (toogleType == SubwayToogleType.GoUnder){
+			if (toogleType == SubwayToogleType.EnterTrigger){
 				LevelLoader.Instance.GroundToSubway();
 			}else {
 				FlatMorphCar.Instance.physics.ExitFromSubway();

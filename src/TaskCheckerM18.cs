@@ -1,9 +1,8 @@
 /// <summary>
-/// Completes after six morphs into the skinny state; the meaning of the final flag is set by the
-/// base class.
+/// Completes after six obstacles passed in the skinny state in the same run.
 /// </summary>
 public class TaskCheckerM18 : TaskCheckerMorpher {
 	
-	public TaskCheckerM18(taskType tType, int id) : base(tType, id, MorphStateType.morphSkinny, 6, false){}
+	public TaskCheckerM18(taskType tType, int id) : base(tType, id, MorphStateType.morphSkinny, 6, false, true, true){}
 	
 }

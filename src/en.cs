@@ -1,6 +1,5 @@
 using UnityEngine;
 using Welderex;
-using MiniJSON;
 
 /// <summary>
 /// Internal, so visible only within this assembly; declares no state.

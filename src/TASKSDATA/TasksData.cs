@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-namespace TASKSDATA
+public partial class TASKSDATA
 {    
     public class ChallengesData
     {

@@ -133,12 +133,11 @@ namespace UnityEngine
 			Input.Reset();
 			Time.Reset();
 			TouchScreenKeyboard.Reset();
+			Social.Reset();
+			Handheld.moviesPlayed.Clear();
 			Physics.Reset();
 			exceptions.Clear();
 			openedUrls.Clear();
-			ResetHooks?.Invoke();
 		}
-		/// <summary>Other stand-ins clear their state here when the world is reset.</summary>
-		public static event Action ResetHooks;
 	}
 }

@@ -12,6 +12,9 @@ public abstract class GameTest : IDisposable
 		UnityHost.Reset();
 		UnityHost.SetBuildList("intro", "menu", "loading", "game", "store", "results", "settings", "credits", "about", "missions", "achievements");
 		UnityHost.SetScreen(640, 960);
+		Welderex.Backend.Reset();
+		Everyplay.Reset();
+		PropellerSDK.Reset();
 	}
 
 	public void Dispose()

@@ -1,4 +1,0 @@
-	/// <summary>
-	/// challenge is 0 and is the default task type.
-	/// </summary>
-	public enum taskType {challenge,achievement,mission};
