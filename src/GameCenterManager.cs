@@ -23,6 +23,7 @@ public class GameCenterManager   {
 	//Reports an achievement id completed
 	public void ReportAchievementCompleted(string achievementID){
 		if (IsUserLoggedIn()){
+			Social.ReportProgress(achievementID, 100, ReportAchievementResponse);
 		}
 	}
 	
@@ -33,6 +34,12 @@ public class GameCenterManager   {
 		if (success){
 		}
   	}
+	
+	// Notifies if the achievement report has succeded
+	private void ReportAchievementResponse(bool success){
+		if (success){
+		}
+	}
 	
 	// Notifies of achievement reset completes
 	private void ResetAchievementsResponse(bool success){

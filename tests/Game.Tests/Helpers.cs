@@ -25,3 +25,16 @@ static class Prefabs
 		return child.AddComponent<T>();
 	}
 }
+
+static class App
+{
+	public static readonly string PrefsFile = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-prefs.json");
+
+	/// <summary>The player quits (prefs saved) and the game starts again reading them; the backend keeps its state.</summary>
+	public static void Restart()
+	{
+		UnityHost.Quit();
+		UnityHost.Reset();
+		UnityHost.SetPrefsFile(PrefsFile);
+	}
+}

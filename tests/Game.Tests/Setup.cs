@@ -12,6 +12,8 @@ public abstract class GameTest : IDisposable
 		UnityHost.Reset();
 		UnityHost.SetBuildList("intro", "menu", "loading", "game", "store", "results", "settings", "credits", "about", "missions", "achievements");
 		UnityHost.SetScreen(640, 960);
+		System.IO.File.Delete(App.PrefsFile);
+		UnityHost.SetPrefsFile(App.PrefsFile);
 		Welderex.Backend.Reset();
 		Everyplay.Reset();
 		PropellerSDK.Reset();
