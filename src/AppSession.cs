@@ -40,6 +40,9 @@ public sealed class AppSession : MonoBehaviour {
                 // Only success sets the flag; the pause, resume and quit handlers all skip work
                 // until then.
                 isConnected = true;
+                StartSession();
+                Promotion.GetPromotions(PromotionCallback);
+                Promotion.SetPromotionsAvailable(PromotionsAvailable);
         }
         else
         {
@@ -53,7 +56,7 @@ public sealed class AppSession : MonoBehaviour {
 
     #region Session
     /// <summary>
-    /// Never called from here, so a session start has to come from elsewhere.
+    /// Called once the login succeeds.
     /// </summary>
     private static void StartSession() {
         Session.SessionStart();

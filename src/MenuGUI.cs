@@ -54,6 +54,7 @@ public class MenuGUI : MonoBehaviour {
             yield return 0;
         }
         Challenges.Instance.Initialize();
+        StartCoroutine(checkChallenges());
         // Debug path forces the streak to DayToDebug and always shows the reward pop-up, skipping
         // the completion and streak checks.
         if (debugHookRewards)
@@ -211,6 +212,11 @@ public class MenuGUI : MonoBehaviour {
 	
 	void EnableFBNavigation()
 	{
+		FBGUI.SetActiveRecursively(true);
+		
+		FacebookNav = true;
+		
+		MenuButtonsRollOver.RollOverOut(0);
 	}
 	
 	void DisableFBNavigation()

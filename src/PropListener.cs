@@ -21,6 +21,7 @@ public class PropListener : PropellerSDKListener {
 		GameController.Instance.GPlayData.EnterTournament();	
 		GameController.Instance.StartCoroutine(GameController.Instance.LoadLevel(sceneType.game));
 		GameEventsManager<BGMType>.InvokeCallback(GameEvents.PlayBGM, BGMType.inGame);
+		GameEventsManager.InvokeCallback(GameEvents.TournamentStarted);
 
 	}
 	
@@ -49,10 +50,12 @@ public class PropListener : PropellerSDKListener {
 		
 		Debug.Log("PropellerExample - SdkSocialInvite - ");
 		Debug.Log("(" + subject + "," + longMessage + "," + shortMessage + "," + linkUrl + ")");
+		GameEventsManager.InvokeCallback(GameEvents.InviteFriend);
 	}
 	public override void SdkSocialShare(string subject, string longMessage, string shortMessage, string linkUrl) {
 		
 		Debug.Log("PropellerExample - SdkSocialShare - ");
 		Debug.Log("(" + subject + "," + longMessage + "," + shortMessage + "," + linkUrl + ")");
+		GameEventsManager.InvokeCallback(GameEvents.SharedScore);
 	}
 }

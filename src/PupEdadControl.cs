@@ -20,6 +20,16 @@ public class PupEdadControl : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
+        // The keyboard's text is shown as it is typed and taken as the age once it is done.
+        if (mIsKBOpen)
+        {
+            Edad.text = mKeyboard.text;
+            if (mKeyboard.done)
+            {
+                mIsKBOpen = false;
+                int.TryParse(mKeyboard.text, out mEdad);
+            }
+        }
 
         if (Input.GetMouseButtonDown(0))
         {
@@ -49,7 +59,8 @@ public class PupEdadControl : MonoBehaviour {
     {
         if (!mIsKBOpen)
         {
-            
+            mKeyboard = TouchScreenKeyboard.Open(Edad.text, TouchScreenKeyboardType.NumberPad);
+            mIsKBOpen = true;
         }
     }
 

@@ -36,6 +36,7 @@ public class ResultsGUI : MonoBehaviour {
 		FlurryAgent.Instance.logEvent("Run Finish - Results Scene");
 
 		Challenges.Instance.Initialize();
+		StartCoroutine(checkChallenges());
 	}
 
 	private IEnumerator checkChallenges()
@@ -401,6 +402,7 @@ public class ResultsGUI : MonoBehaviour {
     {
         // Each finished video upload grants BperShareVideo bananas.
         GameController.Instance.GPlayData.GiveNumberOfCoins(BperShareVideo);
+        GameEventsManager.InvokeCallback(GameEvents.SharedWithEP);
     }
 
     public void ApplifierImpactCampaignsAvailable()

@@ -23,6 +23,7 @@ namespace Welderex
 		/// <summary>Set only by a test's own call: real-money purchases are then paid.</summary>
 		internal static bool realMoneyPaid;
 		internal static readonly List<string> promotionsShown = new List<string>();
+		internal static Promotion.PromotionsAvailable promotionsAvailable;
 		internal static JsonElement catalog = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "catalog.json"))).RootElement;
 
 		internal static IntPtr Handle(object[] items) { return GCHandle.ToIntPtr(GCHandle.Alloc(items)); }
@@ -36,6 +37,7 @@ namespace Welderex
 			mainBalance = 0;
 			realMoneyPaid = false;
 			promotionsShown.Clear();
+			promotionsAvailable = null;
 		}
 	}
 
@@ -259,11 +261,8 @@ namespace Welderex
 		{
 			callback(Backend.loggedIn, Backend.loggedIn ? new Error() : Backend.Fail(1, "Not logged in"), Current());
 		}
-		/// <summary>Gives the backend the callback for promotions that become available.</summary>
-		public static void SetPromotionsAvailable(PromotionsAvailable callback)
-		{
-			if (Backend.loggedIn) callback(Current());
-		}
+		/// <summary>Gives the backend the callback for promotions that become available later.</summary>
+		public static void SetPromotionsAvailable(PromotionsAvailable callback) { Backend.promotionsAvailable = callback; }
 		static PromotionArray Current()
 		{
 			object[] items = { new Promotion { PromotionID = "welcome" } };

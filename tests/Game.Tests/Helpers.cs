@@ -38,3 +38,34 @@ static class App
 		UnityHost.SetPrefsFile(PrefsFile);
 	}
 }
+
+/// <summary>The screens' scene parts: a main camera and buttons under screen points.</summary>
+static class Scene
+{
+	/// <summary>An orthographic main camera at the origin looking down +z: the screen's centre is world (0, 0).</summary>
+	public static Camera MainCamera()
+	{
+		var cam = new GameObject("Main Camera").AddComponent<Camera>();
+		cam.tag = "MainCamera";
+		cam.orthographic = true;
+		cam.orthographicSize = 5f;
+		return cam;
+	}
+
+	/// <summary>A named button collider 10 units in front of the main camera at world (x, y).</summary>
+	public static Transform Button(string name, float x, float y, int layer = 0)
+	{
+		var button = new GameObject(name);
+		button.layer = layer;
+		button.transform.position = new Vector3(x, y, 10f);
+		button.AddComponent<BoxCollider>();
+		return button.transform;
+	}
+
+	/// <summary>Taps the centre of a button seen by the camera.</summary>
+	public static void Tap(Camera cam, Transform button)
+	{
+		Vector3 p = cam.WorldToScreenPoint(button.position);
+		UnityHost.Tap(p.x, p.y);
+	}
+}
