@@ -36,6 +36,7 @@ static class App
 		UnityHost.Quit();
 		UnityHost.Reset();
 		UnityHost.SetPrefsFile(PrefsFile);
+		Prefabs.Trophy();
 	}
 }
 

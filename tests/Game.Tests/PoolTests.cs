@@ -7,7 +7,6 @@ public class PoolTests : GameTest
 	[Fact]
 	public void TrophiesReuseThePooledPopUpOnceItIsReturned()
 	{
-		Prefabs.Trophy();
 		GameController.Instance.GrantooNotify("First");
 		UnityHost.Step();
 		var shown = Object.FindObjectOfType<TrophieAnimation>();

@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
 		UnityHost.SetScreen(640, 960);
 		System.IO.File.Delete(App.PrefsFile);
 		UnityHost.SetPrefsFile(App.PrefsFile);
+		Prefabs.Trophy();
 		Welderex.Backend.Reset();
 		Everyplay.Reset();
 		PropellerSDK.Reset();
