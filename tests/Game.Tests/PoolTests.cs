@@ -11,6 +11,8 @@ public class PoolTests : GameTest
 		UnityHost.Step();
 		var shown = Object.FindObjectOfType<TrophieAnimation>();
 		Assert.Equal("First", shown.TextInfo.text);
+		UnityHost.StepSeconds(1.1f);
+		Assert.Equal(-100f, shown.transform.position.y, 3);
 
 		UnityHost.StepSeconds(6f);
 		Assert.False(shown.gameObject.activeSelf);

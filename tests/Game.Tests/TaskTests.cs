@@ -75,3 +75,81 @@ public class DailyChallengeTests : GameTest
 		Assert.Equal(200, game.GPlayData.GetNumberOfCoins());
 	}
 }
+
+public class SavedProgressTests : GameTest
+{
+	[Fact]
+	public void ProgressIsKeptAcrossARestartAndEraseAllDataResetsIt()
+	{
+		GameplayData data = GameController.Instance.GPlayData;
+		var raised = new System.Collections.Generic.List<string>();
+		Callback<PowerUpType, int> stock = (t, n) => raised.Add("stock " + t + " " + n);
+		Callback<PowerUpType, int> level = (t, n) => raised.Add("level " + t + " " + n);
+		GameEventsManager<PowerUpType, int>.addListener(GameEvents.OnPUPStockChange, stock);
+		GameEventsManager<PowerUpType, int>.addListener(GameEvents.PupUpgraded, level);
+		data.AddStockForPowerUp(PowerUpType.Magnet);
+		data.AddLevelForPowerUp(PowerUpType.Magnet);
+		GameEventsManager<PowerUpType, int>.removeListener(GameEvents.OnPUPStockChange, stock);
+		GameEventsManager<PowerUpType, int>.removeListener(GameEvents.PupUpgraded, level);
+		Assert.Equal(new[] { "stock Magnet 1", "level Magnet 1" }, raised);
+		for (int i = 0; i < 5; i++) data.AddLevelForMorph(MorphStateType.morphUp);
+		data.SetNumberOfCharges(4);
+		data.PlayerBoughtCables();
+		data.AddRun();
+		data.UpdateBestScoreTo(1234);
+		data.GiveNumberOfCoins(50);
+
+		App.Restart();
+		data = GameController.Instance.GPlayData;
+		Assert.Equal(new[] { 1, 1, 3, 4, 1, 1234 }, new[] { data.GetStockForPowerUp(PowerUpType.Magnet), data.GetLevelForPowerUp(PowerUpType.Magnet),
+			data.GetLevelForMorph(MorphStateType.morphUp), data.GetNumberOfCharges(), data.GetNRuns(), data.GetBestScore() });
+		Assert.True(data.PlayerHasCables());
+
+		GameController.Instance.EraseAllData();
+		data = GameController.Instance.GPlayData;
+		Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 0 }, new[] { data.GetStockForPowerUp(PowerUpType.Magnet), data.GetLevelForPowerUp(PowerUpType.Magnet),
+			data.GetLevelForMorph(MorphStateType.morphUp), data.GetNumberOfCharges(), data.GetNRuns(), data.GetBestScore(), data.GetNumberOfCoins() });
+		Assert.False(data.PlayerHasCables());
+	}
+
+	[Fact]
+	public void DaysPlayedInARowCountYesterdayOnceAndABrokenStreakStartsAgain()
+	{
+		GameplayData data = GameController.Instance.GPlayData;
+		int today = System.DateTime.Now.DayOfYear;
+		data.SetLastDayPlayed(today - 1);
+		data.SetNDaysPlayedInRow(2);
+		Assert.True(data.UpdateNDaysPlayedInRow());
+		Assert.False(data.UpdateNDaysPlayedInRow());
+		Assert.Equal(3, data.GetNDaysPlayedInRow());
+		data.SetLastDayPlayed(today - 3);
+		Assert.False(data.UpdateNDaysPlayedInRow());
+		Assert.Equal(0, data.GetNDaysPlayedInRow());
+	}
+}
+
+public class TaskRuleTests : GameTest
+{
+	[Fact]
+	public void SaveSlotsOutsideOneToFiveAreRefused()
+	{
+		TaskManager tasks = GameController.Instance.TaskAdmin;
+		tasks.SaveIntOnSlot(5, 7);
+		tasks.SaveIntOnSlot(6, 9);
+		tasks.SaveIntOnSlot(0, 9);
+		Assert.Equal(new[] { 7, 0, 0 }, new[] { tasks.GetIntFromSlot(5), tasks.GetIntFromSlot(6), PlayerPrefs.GetInt("tm_intSaveSlot_0") });
+	}
+
+	[Fact]
+	public void AHitResetsTheMorphCountOfMissionNine()
+	{
+		GameController game = GameController.Instance;
+		UnityHost.Step();
+		for (int i = 0; i < 4; i++) GameEventsManager<MorphStateType>.InvokeCallback(GameEvents.PMorphedSuccess, MorphStateType.morphUp);
+		GameEventsManager<ObsCrashType>.InvokeCallback(GameEvents.PlayerHitObs, ObsCrashType.cow);
+		GameEventsManager<MorphStateType>.InvokeCallback(GameEvents.PMorphedSuccess, MorphStateType.morphUp);
+		Assert.False(game.TaskAdmin.IsCompleted(taskType.mission, 9));
+		for (int i = 0; i < 4; i++) GameEventsManager<MorphStateType>.InvokeCallback(GameEvents.PMorphedSuccess, MorphStateType.morphUp);
+		Assert.True(game.TaskAdmin.IsCompleted(taskType.mission, 9));
+	}
+}
