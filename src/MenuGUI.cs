@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using Facebook;
 
 
 
@@ -200,6 +201,7 @@ public class MenuGUI : MonoBehaviour {
 		{
 			if (hit.transform.name == "FBConnect")
 			{
+				FB.Login(OnFacebookLogin);
 				return true;
 			}
 			if (hit.transform.name == "FBExit"){
@@ -242,6 +244,20 @@ public class MenuGUI : MonoBehaviour {
 		if (FacebookListGenerated) return;
 		
 		FacebookListGenerated = true;
+		FB.GetFriendScores(OnFriendScores);
+	}
+
+	void OnFacebookLogin(bool success)
+	{
+		if (success) OnFacebookConnectionSuccess();
+	}
+
+	void OnFriendScores(FBFriend[] friends)
+	{
+		FriendItemInfo[] items = new FriendItemInfo[friends.Length];
+		for (int i = 0; i < friends.Length; i++)
+			items[i] = new FriendItemInfo(i + 1, friends[i].name, friends[i].score, friends[i].id, friends[i].picture);
+		FBFriendsGUI.GetComponentInChildren<FBFriendListGenerator>().GenerateFriendList(ref items);
 	}
 
 

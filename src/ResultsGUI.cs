@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Facebook;
 
 /// <summary>
 /// Results screen: counts bananas, then kms, then total score in sequence, then pays out bananas
@@ -110,6 +111,9 @@ public class ResultsGUI : MonoBehaviour {
 					break;
 					
 				case "Twitter":
+					Application.OpenURL("https://twitter.com/intent/tweet?text=" + WWW.EscapeURL(KMSCounter.GetKMS() + " kms"));
+					GameController.Instance.GPlayData.GiveNumberOfCoins(BperShareTwitter);
+					GameEventsManager.InvokeCallback(GameEvents.TwitterPost);
 					break;
 					
 				case "AddBanana":
@@ -135,7 +139,14 @@ public class ResultsGUI : MonoBehaviour {
 
 	void requestPublish()
 	{
-		
+		FB.Feed(KMSCounter.GetKMS() + " kms", OnFeedPosted);
+	}
+
+	void OnFeedPosted(bool posted)
+	{
+		if (!posted) return;
+		GameController.Instance.GPlayData.GiveNumberOfCoins(BperShareFBpost);
+		GameEventsManager.InvokeCallback(GameEvents.FBPost);
 	}
 
 	public void ActivateControls() {

@@ -1,6 +1,7 @@
 // Stand-in for the Propeller SDK (tournaments, a game server): plain. Launch starts a match through the listener,
 // LaunchWithMatchResult takes the submitted result and ends back in the SDK, and SyncChallengeCounts sends the
 // number of open challenges to the game objects that listen for it (OnPropellerSDKChallengeCountUpdated).
+// The host's Share and Invite stand for the player sharing or inviting from the SDK's screens.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -19,10 +20,12 @@ public class PropellerSDK
 	internal static int openChallenges = 1;
 	internal static int matches;
 	internal static readonly List<Dictionary<string, string>> results = new List<Dictionary<string, string>>();
+	static PropellerSDKListener shown;
 
 	public static void Launch(PropellerSDKListener listener)
 	{
 		if (listener == null) { Debug.Log("Propeller: no listener"); return; }
+		shown = listener;
 		matches++;
 		Debug.Log("Propeller: match " + matches + " starts");
 		listener.SdkCompletedWithMatch(new Dictionary<string, string> { { "tournamentID", "tournament-1" }, { "matchID", "match-" + matches } });
@@ -42,5 +45,9 @@ public class PropellerSDK
 			go.SendMessage("OnPropellerSDKChallengeCountUpdated", openChallenges.ToString(), SendMessageOptions.DontRequireReceiver);
 	}
 
-	internal static void Reset() { openChallenges = 1; matches = 0; results.Clear(); }
+	/// <summary>The player shares the score or invites a friend from the SDK's screens.</summary>
+	internal static void Share() { shown.SdkSocialShare("score", "", "", ""); }
+	internal static void Invite() { shown.SdkSocialInvite("invite", "", "", ""); }
+
+	internal static void Reset() { openChallenges = 1; matches = 0; results.Clear(); shown = null; }
 }

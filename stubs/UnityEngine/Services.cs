@@ -87,6 +87,7 @@ namespace UnityEngine
 		public Texture2D texture { get { return new Texture2D(reachable ? 1 : 8, reachable ? 1 : 8); } }
 		public byte[] bytes { get { return new byte[0]; } }
 		public string text { get { return ""; } }
+		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
 		public void Dispose() { }
 	}
 

@@ -15,9 +15,13 @@ public abstract class GameTest : IDisposable
 		System.IO.File.Delete(App.PrefsFile);
 		UnityHost.SetPrefsFile(App.PrefsFile);
 		Prefabs.Trophy();
+		UnityHost.Register("Materials/blackAlphaBack", new Material(Shader.Find("Transparent/Diffuse")));
 		Welderex.Backend.Reset();
 		Everyplay.Reset();
 		PropellerSDK.Reset();
+		Facebook.FB.Reset();
+		Challenges.inChallenge = false;
+		IntroToMainMenu.ShowChallenge = false;
 	}
 
 	public void Dispose()
