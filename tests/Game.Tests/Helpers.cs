@@ -147,4 +147,144 @@ static class Screens
 			return results;
 		}
 	}
+
+	/// <summary>A row part: a named child at a local position with a renderer, and a button collider when it is one.</summary>
+	static Transform Part(Transform parent, string name, float x, float y, bool button = false)
+	{
+		var part = new GameObject(name);
+		part.transform.parent = parent;
+		part.transform.localPosition = new Vector3(x, y, 0f);
+		part.AddComponent<MeshRenderer>().sharedMaterial = Blank();
+		if (button)
+		{
+			part.AddComponent<BoxCollider>();
+			part.AddComponent<ButtonRollOver>();
+		}
+		return part.transform;
+	}
+
+	static GameObject PowerUpItem()
+	{
+		using (UnityHost.Assets())
+		{
+			var row = new GameObject("PowerUpItem");
+			var item = row.AddComponent<PowerUpGoodUI>();
+			item.pUpParts = new PowerUpUIItemParts
+			{
+				TitleMesh = Prefabs.Child<TextMesh>(row, "Title"),
+				StockMesh = Prefabs.Child<TextMesh>(row, "Stock"),
+				PriceMesh = Prefabs.Child<TextMesh>(row, "Price"),
+				IconPlane = Part(row.transform, "Icon", 0f, 0f),
+				Expansion = Part(row.transform, "Expansion", 0f, 0f),
+				UpgradeBarParent = Part(row.transform, "UpgradeBar", 0f, 0f)
+			};
+			Part(item.pUpParts.UpgradeBarParent, "GreenBar", 0f, 0f);
+			Prefabs.Child<TextMesh>(item.pUpParts.Expansion.gameObject, "ItemUpgradeDesc2");
+			Prefabs.Child<TextMesh>(item.pUpParts.Expansion.gameObject, "ItemUpgradePrice");
+			Part(item.pUpParts.Expansion, "ItemUpgrade", 2f, 0f, true);
+			Part(row.transform, "ItemBuy", -2f, 0f, true);
+			return row;
+		}
+	}
+
+	static GameObject MorphItem()
+	{
+		using (UnityHost.Assets())
+		{
+			var row = new GameObject("MorphItem");
+			var item = row.AddComponent<MorphGoodUI>();
+			item.mUpParts = new MorphUIItemParts
+			{
+				TitleMesh = Prefabs.Child<TextMesh>(row, "Title"),
+				PriceMesh = Prefabs.Child<TextMesh>(row, "Price"),
+				IconPlane = Part(row.transform, "Icon", 0f, 0f),
+				UpgradeBarParent = Part(row.transform, "UpgradeBar", 0f, 0f)
+			};
+			Part(item.mUpParts.UpgradeBarParent, "GreenBar", 0f, 0f);
+			Part(row.transform, "mItemBuy", -2f, 0f, true);
+			return row;
+		}
+	}
+
+	static GameObject FreeCoinItem()
+	{
+		using (UnityHost.Assets())
+		{
+			var row = new GameObject("FreeCoinItem");
+			var item = row.AddComponent<FreeCoinGoodUI>();
+			item.fCoinParts = new FreeCoinsUIItemParts
+			{
+				TitleMesh = Prefabs.Child<TextMesh>(row, "Title"),
+				RewardMesh = Prefabs.Child<TextMesh>(row, "Reward"),
+				IconPlane = Part(row.transform, "Icon", 0f, 0f)
+			};
+			Part(row.transform, "ItemBuy", -2f, 0f, true);
+			return row;
+		}
+	}
+
+	static T View<T>(string name, int sections) where T : StoreViewBase
+	{
+		var holder = new GameObject(name + "Holder");
+		var view = new GameObject(name).AddComponent<T>();
+		view.transform.parent = holder.transform;
+		view.viewProps = new StoreViewProperties { FirstItemPosition = new Vector3(0f, 3.5f, 0f), DistanceBetweenItems = 1.1f };
+		view.ObjectsToActivate = new Transform[0];
+		view.SectionRoots = new Transform[sections];
+		for (int i = 0; i < sections; i++)
+		{
+			view.SectionRoots[i] = new GameObject(name + "Section" + i).transform;
+			view.SectionRoots[i].parent = view.transform;
+			view.SectionRoots[i].position = new Vector3(0f, 0f, 10f);
+		}
+		return view;
+	}
+
+	/// <summary>The store: its three views with their item prefabs and pack buttons; the view buttons, tab and back move with the camera.</summary>
+	public static StoreViewsManager Store(out Camera cam)
+	{
+		using (UnityHost.Scene())
+		{
+			cam = Scene.MainCamera();
+			cam.transform.position = new Vector3(0f, 0f, -10f);
+			var store = new GameObject("StoreViews").AddComponent<StoreViewsManager>();
+			store.GUIControl = cam.gameObject.AddComponent<StoreGUIControl>();
+			store.GUIControl.ScrollTargetObj = new GameObject("ScrollTarget").transform;
+			store.GUIControl.ScrollTargetObj.position = cam.transform.position;
+			store.CoinsCounter = Prefabs.Child<TextMesh>(store.gameObject, "CoinsCounter");
+			store.ChargesCounter = Prefabs.Child<TextMesh>(store.gameObject, "ChargesCounter");
+			store.LoadingGoodsObj = new GameObject("Loading").transform;
+			store.tabObject = Scene.Button("tab", 2.5f, 4.6f);
+			store.tabObject.parent = cam.transform;
+
+			var shop = View<ShopView>("ShopView", 2);
+			shop.ShutDown();
+			shop.ItemPrefab = PowerUpItem();
+			shop.MorphItemPrefab = MorphItem();
+			var coins = View<CoinsView>("CoinsView", 2);
+			coins.ItemPrefab = FreeCoinItem();
+			string[] packs = { "BuySomeBananasGood", "BuyBundleBananasGood", "BuyBasketBananasGood", "BuyBoxBananasGood", "BuyContainerBananasGood" };
+			for (int i = 0; i < packs.Length; i++) Part(Part(coins.SectionRoots[0], packs[i], 0f, 3.5f - 1.1f * i), "Buy", 0f, 0f, true);
+			var charges = View<ChargesView>("ChargesView", 1);
+			string[] chargePacks = { "BuyChargesGood30", "BuyChargesGood130", "BuyChargesGood350", "BuyChargesGood900" };
+			for (int i = 0; i < chargePacks.Length; i++) Part(Part(charges.SectionRoots[0], chargePacks[i], 0f, 3.5f - 1.1f * i), "Buy", 0f, 0f, true);
+			var one = Part(charges.SectionRoots[0], "OneCharge", 0f, -1f).gameObject.AddComponent<BuyChargesGoodUI>();
+			one.nCharges = 1;
+			Part(one.transform, "ItemBuy", 0f, 0f, true);
+			store.m_StoreViews = new StoreViewBase[] { shop, coins, charges };
+			foreach (StoreViewBase view in store.m_StoreViews) view.gameObject.SetActiveRecursively(false);
+
+			var viewButtons = new GameObject("ViewButtons").AddComponent<MeshButtonRollOver>();
+			viewButtons.M = new Mesh { colors = new Color[12] };
+			viewButtons.transform.position = new Vector3(0f, 0f, 10f);
+			viewButtons.transform.parent = cam.transform;
+			string[] names = { "Shop", "Coins", "Charges" };
+			for (int i = 0; i < names.Length; i++) Scene.Button(names[i], -2.5f + i, -4.5f).parent = viewButtons.transform;
+			GameObject back = Scene.Button("BackButton", 2.5f, -4.5f).gameObject;
+			back.transform.parent = cam.transform;
+			back.AddComponent<MeshRenderer>().sharedMaterial = Blank();
+			back.AddComponent<ButtonRollOver>();
+			return store;
+		}
+	}
 }

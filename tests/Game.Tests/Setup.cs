@@ -22,6 +22,7 @@ public abstract class GameTest : IDisposable
 		Facebook.FB.Reset();
 		Challenges.inChallenge = false;
 		IntroToMainMenu.ShowChallenge = false;
+		typeof(AppSession).GetField("isConnected", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 	}
 
 	public void Dispose()
