@@ -9,7 +9,7 @@ static class Program
 {
 	static int Main()
 	{
-		UnityHost.SetBuildList("intro", "menu", "loading", "game", "store", "results", "settings", "credits", "about", "missions", "achievements");
+		UnityHost.SetBuildList("intro", "menu", "loading", "game", "store", "results", "settings", "credits", "about", "about2", "missions", "achievements");
 		UnityHost.SetScreen(640, 960);
 		UnityHost.SetPrefsFile(Path.Combine(Path.GetTempPath(), "game-playerprefs.json"));
 		UnityHost.SetScene("intro", () =>

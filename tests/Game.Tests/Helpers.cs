@@ -82,7 +82,7 @@ static class Screens
 		using (UnityHost.Scene())
 		{
 			cam = Scene.MainCamera();
-			var menu = new GameObject("MenuGUI").AddComponent<MenuGUI>();
+			var menu = cam.gameObject.AddComponent<MenuGUI>();
 			menu.MenuButtonsRollOver = new GameObject("MenuButtons").AddComponent<MenuRollOver>();
 			menu.MenuButtonsRollOver.M = new Mesh { colors = new Color[24] };
 			var car = new GameObject("Car");
@@ -109,6 +109,40 @@ static class Screens
 		}
 	}
 
+	static RewardUnit Reward(RewardType type, int amount, PowerUpType powerUp = PowerUpType.Magnet)
+	{
+		return new RewardUnit { type = type, quantity_or_level = amount, puptype = powerUp };
+	}
+
+	/// <summary>The daily reward pop-up over three days (bananas; bananas and magnets; a ghost upgrade) and its reward units.</summary>
+	public static void DailyRewardPrefabs()
+	{
+		using (UnityHost.Assets())
+		{
+			var popUp = new GameObject("HookPopUp");
+			var hook = popUp.AddComponent<HookReward>();
+			hook.defs = Prefabs.Child<RewardsDefinition>(popUp, "Rewards");
+			hook.defs.Days = new[]
+			{
+				new DayReward { items = new[] { Reward(RewardType.BANANAS, 100) } },
+				new DayReward { items = new[] { Reward(RewardType.BANANAS, 200), Reward(RewardType.POWERUP, 2) } },
+				new DayReward { items = new[] { Reward(RewardType.UPGRADE, 3, PowerUpType.Ghost) } }
+			};
+			hook.DayCenter = new GameObject("DayCenter").transform;
+			hook.DayCenter.parent = popUp.transform;
+			Scene.Button("ok", 0f, -2.5f).parent = popUp.transform;
+			UnityHost.Register("Hook/HookPopUp", popUp);
+
+			var banana = new GameObject("BananaRewardUnit");
+			banana.AddComponent<BananaRewardUnit>().myMesh = banana.AddComponent<TextMesh>();
+			UnityHost.Register("Hook/BananaRewardUnit", banana);
+			var powerUp = new GameObject("PowerUpRewardUnit").AddComponent<PowerUpRewardUnit>();
+			powerUp.iconPlane = Prefabs.Child<MeshRenderer>(powerUp.gameObject, "Icon").transform;
+			powerUp.reward3DText = powerUp.gameObject.AddComponent<TextMesh>();
+			UnityHost.Register("Hook/PowerUpRewardUnit", powerUp.gameObject);
+		}
+	}
+
 	static GameObject FriendItem()
 	{
 		using (UnityHost.Assets())
@@ -122,6 +156,29 @@ static class Screens
 			item.Image.sharedMaterial = Blank();
 			return row;
 		}
+	}
+
+	static AudioClip[] Clips(string name, int count)
+	{
+		var clips = new AudioClip[count];
+		for (int i = 0; i < count; i++) clips[i] = new AudioClip { name = name + i };
+		return clips;
+	}
+
+	/// <summary>The music object that lives across scenes (GameAudioControl with its listener and source) and its sound-effects child.</summary>
+	public static GameAudioControl Audio(BGMType startIn)
+	{
+		var music = new GameObject("Music");
+		music.AddComponent<AudioListener>();
+		music.AddComponent<AudioSource>();
+		var control = music.AddComponent<GameAudioControl>();
+		control.BGM = Clips("bgm", 4);
+		control.startSoundIn = startIn;
+		var fx = Prefabs.Child<FXAudioPlayback>(music, "FX");
+		fx.gameObject.AddComponent<AudioSource>();
+		fx.Sounds = Clips("fx", 8);
+		control.FXObject = fx.transform;
+		return control;
 	}
 
 	/// <summary>The results screen after a run of the given distance: ResultsGUI with its counts, seal and buttons.</summary>

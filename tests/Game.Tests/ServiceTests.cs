@@ -117,11 +117,6 @@ public class AnalyticsVideoAndMeshTests : GameTest
 	[Fact]
 	public void TheFirstEntryIntoTheGamePlaysTheVideoOnce()
 	{
-		UnityHost.SetScene("game", () =>
-		{
-			var kms = new GameObject("KMSCounter").AddComponent<KMSCounter>();
-			kms.counter = Prefabs.Child<TextMesh>(kms.gameObject, "Counter");
-		});
 		GameController game = GameController.Instance;
 		for (int i = 0; i < 2; i++)
 		{

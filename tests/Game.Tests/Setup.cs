@@ -10,7 +10,7 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		UnityHost.Reset();
-		UnityHost.SetBuildList("intro", "menu", "loading", "game", "store", "results", "settings", "credits", "about", "missions", "achievements");
+		UnityHost.SetBuildList("intro", "menu", "loading", "game", "store", "results", "settings", "credits", "about", "about2", "missions", "achievements");
 		UnityHost.SetScreen(640, 960);
 		System.IO.File.Delete(App.PrefsFile);
 		UnityHost.SetPrefsFile(App.PrefsFile);
@@ -22,7 +22,23 @@ public abstract class GameTest : IDisposable
 		Facebook.FB.Reset();
 		Challenges.inChallenge = false;
 		IntroToMainMenu.ShowChallenge = false;
-		typeof(AppSession).GetField("isConnected", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
+		HookReward.goOff = false;
+		Fresh(typeof(AppSession), "isConnected", false);
+		Fresh(typeof(GameAudioControl), "INSTANCEID", -1);
+		Fresh(typeof(GameAudioControl), "SoundON", true);
+		Fresh(typeof(ResolutionHelper), "inner_instance", null);
+		Fresh(typeof(ResolutionManager), "m_hbs", false);
+		UnityHost.SetScene("game", () =>
+		{
+			var kms = new GameObject("KMSCounter").AddComponent<KMSCounter>();
+			kms.counter = Prefabs.Child<TextMesh>(kms.gameObject, "Counter");
+		});
+	}
+
+	/// <summary>A static the game keeps for the life of its process starts as a new process has it.</summary>
+	static void Fresh(Type type, string field, object value)
+	{
+		type.GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
 	}
 
 	public void Dispose()
