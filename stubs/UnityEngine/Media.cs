@@ -64,6 +64,10 @@ namespace UnityEngine
 			states.RemoveAll(s => s.name == newName);
 			states.Add(new AnimationState { name = newName, clip = c, wrapMode = wrapMode });
 		}
+		internal void CopyClipsFrom(Animation source)
+		{
+			foreach (AnimationState s in source.states) states.Add(new AnimationState { name = s.name, clip = s.clip, wrapMode = s.wrapMode, layer = s.layer, speed = s.speed });
+		}
 		public AnimationClip GetClip(string name) { AnimationState s = State(name); return s != null ? s.clip : null; }
 		public int GetClipCount() { return states.Count; }
 

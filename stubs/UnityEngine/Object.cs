@@ -136,6 +136,7 @@ namespace UnityEngine
 				}
 			}
 			if (from is Behaviour b) ((Behaviour)to).enabledRaw = b.enabledRaw;
+			if (from is Animation animation) ((Animation)to).CopyClipsFrom(animation);
 		}
 
 		static bool Serializable(Type t)

@@ -110,11 +110,29 @@ namespace UnityEngine
 		public Vector3 normal { get; set; }
 		public Collider collider { get; set; }
 	}
-	/// <summary>A wheel finds no ground here: GetGroundHit answers false.</summary>
+	/// <summary>A wheel is a ray, not a box: it touches the ground when a ray down from its centre meets another
+	/// body's solid collider within its radius and suspension, and it takes part in no contacts.</summary>
 	public class WheelCollider : Collider
 	{
-		public float radius { get; set; }
-		public bool GetGroundHit(out WheelHit hit) { hit = new WheelHit(); return false; }
+		public float radius { get; set; } = 0.5f;
+		public float suspensionDistance { get; set; } = 0.3f;
+		public bool GetGroundHit(out WheelHit hit)
+		{
+			hit = new WheelHit();
+			if (!Live) return false;
+			var ray = new Ray(transform.position, -transform.up);
+			float nearest = float.MaxValue;
+			foreach (Collider c in Physics.colliders.ToArray())
+			{
+				if (!c.Live || c.isTrigger || c is WheelCollider || (c.attachedRigidbody != null && c.attachedRigidbody == attachedRigidbody)) continue;
+				if (Physics.Hit(c, ray, radius + suspensionDistance, out RaycastHit h) && h.distance < nearest)
+				{
+					nearest = h.distance;
+					hit = new WheelHit { point = h.point, normal = h.normal, collider = c };
+				}
+			}
+			return nearest < float.MaxValue;
+		}
 	}
 
 	[Flags]
@@ -237,7 +255,7 @@ namespace UnityEngine
 		{
 			foreach (Rigidbody body in World.objects.ToArray().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody>()).ToArray())
 				body.Integrate(dt);
-			Collider[] live = Live(AllLayers).ToArray();
+			Collider[] live = Live(AllLayers).Where(c => !(c is WheelCollider)).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < live.Length; i++)
 				for (int j = i + 1; j < live.Length; j++)
