@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Keeps the instances made from each prefab: CreatePooled reuses an inactive one or instantiates a new one,
+/// Keeps the instances made from each prefab: CreatePooled reuses an inactive one (sending it Start again) or instantiates a new one,
 /// DestroyPooled deactivates it for reuse, SendPoolToTrash hands a prefab's instances to the trash, which
 /// empties them over time.
 /// </summary>
@@ -41,6 +41,8 @@ public class ObjectPoolManager : MonoBehaviour {
 				obj.transform.position = position;
 				obj.transform.rotation = rotation;
 				obj.SetActiveRecursively(true);
+				// A reused instance starts again, so its scripts reset themselves in Start.
+				obj.BroadcastMessage("Start", SendMessageOptions.DontRequireReceiver);
 				return obj;
 			}
 		}

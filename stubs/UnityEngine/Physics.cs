@@ -212,8 +212,19 @@ namespace UnityEngine
 		internal static bool Hit(Collider c, Ray ray, float maxDistance, out RaycastHit hit)
 		{
 			hit = new RaycastHit();
-			if (!c.bounds.IntersectRay(ray, out float d) || d > maxDistance) return false;
-			hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+			// As in Unity, a ray that starts inside a collider does not hit it.
+			if (!c.bounds.IntersectRay(ray, out float d) || d > maxDistance || d <= 0f) return false;
+			Vector3 point = ray.GetPoint(d), normal = Vector3.zero;
+			Bounds b = c.bounds;
+			float nearest = float.MaxValue;
+			// The normal is that of the box face the ray comes in through.
+			for (int i = 0; i < 3; i++)
+				foreach (float side in new[] { -1f, 1f })
+				{
+					float gap = Mathf.Abs(point[i] - (side < 0f ? b.min[i] : b.max[i]));
+					if (gap < nearest) { nearest = gap; normal = Vector3.zero; normal[i] = side; }
+				}
+			hit = new RaycastHit { collider = c, distance = d, point = point, normal = normal };
 			return true;
 		}
 

@@ -87,7 +87,7 @@ class Run
 		}
 	}
 
-	/// <summary>The interactive objects: a banana (trigger, layer 11) and a red car (obstacle, layer 9, solid with a hit zone).</summary>
+	/// <summary>The interactive objects: a banana (trigger, layer 11) and a red car (obstacle, layer 9: a solid box and a hit zone).</summary>
 	public static void Objects()
 	{
 		using (UnityHost.Assets())
@@ -103,10 +103,8 @@ class Run
 			redCar.layer = 9;
 			redCar.AddComponent<Rigidbody>();
 			Box<BoxCollider>(redCar, new Vector3(2f, 2f, 2f), false);
+			Box<BoxCollider>(redCar, new Vector3(2f, 2f, 2f), true);
 			redCar.AddComponent<Obstacle>().myTypeOfCrash = ObsCrashType.greenCar;
-			GameObject zone = Node("HitZone", redCar.transform, Vector3.zero);
-			zone.layer = 9;
-			Box<BoxCollider>(zone, new Vector3(2f, 2f, 2f), true);
 			UnityHost.Register("zObstacles/IObjects/CarRed", redCar);
 		}
 	}
@@ -141,9 +139,11 @@ class Run
 			GameObject box = Node("CarBoxCollider", carObj.transform, Vector3.zero);
 			box.tag = "Player";
 			box.layer = 10;
-			Box<BoxCollider>(box, new Vector3(2f, 1f, 3f), false);
+			Box<BoxCollider>(box, new Vector3(2f, 1.2f, 3f), false);
 			var front = Node("FrontWheel", carObj.transform, new Vector3(0f, 0f, 1f)).AddComponent<WheelCollider>();
 			var rear = Node("RearWheel", carObj.transform, new Vector3(0f, 0f, -1f)).AddComponent<WheelCollider>();
+			front.radius = rear.radius = 0.4f;
+			front.suspensionDistance = rear.suspensionDistance = 0.2f;
 
 			run.car = carObj.AddComponent<FlatMorphCar>();
 			run.car.controller = carObj.AddComponent<CarControl>();
