@@ -10,6 +10,7 @@ class Run
 	public LevelLoader level;
 	public StartScreen start;
 	public Transform hud;
+	public BoostHook boost;
 
 	static readonly string[] CarClips = System.Enum.GetNames(typeof(animType));
 	static readonly string[] HornMagnetClips = { "magnetStart", "magnetLoop", "magnetEnd", "hornStart", "hornLoop", "hornEnd" };
@@ -49,6 +50,7 @@ class Run
 			Node("left", anchors, new Vector3(-50f, 0f, 100f)).transform.localRotation = Quaternion.Euler(0f, -90f, 0f);
 			Node("right", anchors, new Vector3(50f, 0f, 100f)).transform.localRotation = Quaternion.Euler(0f, 90f, 0f);
 			Transform triggers = Node("Triggers", piece.transform, Vector3.zero).transform;
+			piece.AddComponent<SceneReset>().Triggers = triggers;
 			GameObject enter = Node("LevelEnter", triggers, new Vector3(0f, 1f, 10f));
 			Box<BoxCollider>(enter, new Vector3(30f, 10f, 1f), true);
 			enter.AddComponent<EnteringLevel>().Is_T_Environment = corner;
@@ -200,6 +202,11 @@ class Run
 			run.hud = run.gui.transform;
 			string[] buttons = { "PauseButton", "Ghost", "Horn", "Life", "Magnet", "SlowTime", "Turbo", "OAvoid" };
 			for (int i = 0; i < buttons.Length; i++) HudButton(run, buttons[i], -3f + i * 0.85f, 4.5f);
+			run.boost = Node("BoostHook", run.hud, Vector3.zero).AddComponent<BoostHook>();
+			run.boost.boostItemIcon = HudButton(run, "boostHookItem", 1000f, 0f).transform;
+			run.boost.boostMsn = HudButton(run, "boostHookMsn", 2f, 0f).transform;
+			run.boost.ItemsMat = new[] { new Material(Shader.Find("Unlit/Texture")) };
+			run.boost.minTimeToAppear = run.boost.maxTimeToAppear = 1f;
 
 			// The counters.
 			var kms = Node("KMSCounter", run.hud, Vector3.zero).AddComponent<KMSCounter>();
@@ -238,12 +245,13 @@ class Run
 		return run;
 	}
 
-	static void HudButton(Run run, string name, float x, float y)
+	static GameObject HudButton(Run run, string name, float x, float y)
 	{
 		GameObject button = Node(name, run.hud, new Vector3(x, y, 10f));
 		button.layer = 15;
 		Box<BoxCollider>(button, new Vector3(0.8f, 0.8f, 1f), false);
 		button.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+		return button;
 	}
 
 	/// <summary>Taps a HUD button through the 2D camera.</summary>

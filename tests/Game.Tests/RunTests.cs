@@ -19,6 +19,7 @@ public class RunTests : GameTest
 		readonly Callback<MorphStateType> morphed, morphedSuccess;
 		readonly Callback<ObsCrashType> hit;
 		readonly Callback<PowerUpType> used;
+		readonly Callback<TurnType> turned;
 
 		public Heard()
 		{
@@ -26,6 +27,8 @@ public class RunTests : GameTest
 			morphedSuccess = m => events.Add("PMorphedSuccess " + m);
 			hit = c => events.Add("PlayerHitObs " + c);
 			used = p => events.Add("PUsedPowerUp " + p);
+			turned = t => events.Add("PCornerTurn " + t);
+			GameEventsManager<TurnType>.addListener(GameEvents.PCornerTurn, turned);
 			GameEventsManager<MorphStateType>.addListener(GameEvents.PMorphed, morphed);
 			GameEventsManager<MorphStateType>.addListener(GameEvents.PMorphedSuccess, morphedSuccess);
 			GameEventsManager<ObsCrashType>.addListener(GameEvents.PlayerHitObs, hit);
@@ -38,6 +41,7 @@ public class RunTests : GameTest
 			GameEventsManager<MorphStateType>.removeListener(GameEvents.PMorphedSuccess, morphedSuccess);
 			GameEventsManager<ObsCrashType>.removeListener(GameEvents.PlayerHitObs, hit);
 			GameEventsManager<PowerUpType>.removeListener(GameEvents.PUsedPowerUp, used);
+			GameEventsManager<TurnType>.removeListener(GameEvents.PCornerTurn, turned);
 		}
 	}
 
