@@ -62,4 +62,79 @@ public class LevelTests : GameTest
 		Assert.Equal(new[] { 0f, 100f }, Pieces(run).Select(p => p.transform.position.z));
 		Assert.Same(left, Pieces(run)[0]);
 	}
+
+	static string[] Names(Run run)
+	{
+		return Pieces(run).Select(p => p.name.Replace("(Clone)", "")).ToArray();
+	}
+
+	[Fact]
+	public void TheGroupChangesWithDistanceOnceTheNewGroupIsLoadedAndTheOldOneIsFreed()
+	{
+		Run.Piece(EnvGroupType.trollie, 1, false, 1);
+		Run.Piece(EnvGroupType.trollie, 2, false, 1);
+		GameController.Instance.GPlayData.SetLevelForPowerUp(PowerUpType.GainHealth, 6);
+		GameController.Instance.GPlayData.SetToShownTutorial();
+		Run.Streets();
+		Run run = Run.Place((EnvGroupType.streets, 2), (EnvGroupType.trollie, 2));
+		run.level.MilleageForGroupChange = 60;
+		run.Start();
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 112f));
+		Assert.Equal(new[] { "streets" }, Names(run).Select(n => n.Split('_')[0]).Distinct());
+		UnityHost.StepSeconds(1f);
+		Assert.Equal("trollie_1", Names(run).Last());
+		Assert.Equal(1, run.level.EnvironmentAdmin.GetEGroupIdx());
+		run.level.MilleageForGroupChange = 100000;
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 15f && run.car.transform.position.z < 50f));
+		UnityHost.StepSeconds(3f);
+		Assert.DoesNotContain(Object.FindObjectsOfType(typeof(ESpecification)).Cast<ESpecification>(), e => e.name.StartsWith("streets") && e.transform.parent != ObjectPoolManager.Instance.m_trash.transform);
+		Assert.False(run.level.EnvironmentAdmin.NeedToFreeMemory());
+	}
+
+	[Fact]
+	public void EnteringAndLeavingTheSubwayChangesTheGroup()
+	{
+		Run.Piece(EnvGroupType.subways, 1, false, 1, 2);
+		Run.Piece(EnvGroupType.subways, 2, false, 1, 2);
+		Run.Sector(2, ObsDescType.BnLine1D, 60f);
+		GameController.Instance.GPlayData.SetToShownTutorial();
+		Run.Streets();
+		Run run = Run.Place((EnvGroupType.streets, 2), (EnvGroupType.subways, 2));
+		using (UnityHost.Scene())
+		{
+			var enter = new GameObject("SubwayEnter");
+			enter.transform.position = new Vector3(0f, 1f, 104f);
+			enter.AddComponent<BoxCollider>().isTrigger = true;
+			enter.AddComponent<SuwbayToogleTrigger>().toogleType = SubwayToogleType.EnterTrigger;
+		}
+		run.Start();
+		Assert.True(UnityHost.StepUntil(() => run.car.IsInState(CarStateType.entering_subway)));
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 112f));
+		UnityHost.StepSeconds(1f);
+		Assert.Equal("subways_1", Names(run).Last());
+		Assert.Equal(1, run.level.EnvironmentAdmin.GetEGroupIdx());
+
+		run.car.physics.ExitFromSubway();
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 12f && run.car.transform.position.z < 50f));
+		UnityHost.StepSeconds(1f);
+		Assert.Equal(0, run.level.EnvironmentAdmin.GetEGroupIdx());
+		Assert.Equal("streets_1", Names(run).Last());
+	}
+
+	[Fact]
+	public void TheTutorialPlaysItsPiecesInOrderThenIsMarkedShown()
+	{
+		for (int i = 1; i <= 3; i++) Run.Piece(EnvGroupType.tutorial, i, false, 1);
+		Run.Streets();
+		Run run = Run.Place((EnvGroupType.streets, 2));
+		Assert.Equal(new[] { "tutorial_1", "tutorial_2" }, Names(run));
+		run.Start();
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 112f));
+		UnityHost.Step(3);
+		Assert.Equal(new[] { "tutorial_2", "tutorial_3" }, Names(run));
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 12f && run.car.transform.position.z < 50f));
+		Assert.True(UnityHost.StepUntil(() => Names(run).Length == 2 && Names(run)[1] == "streets_1"));
+		Assert.True(GameController.Instance.GPlayData.HasShownTutorial());
+		Assert.False(run.level.EnvironmentAdmin.IsOnTutorial());
+	}
 }

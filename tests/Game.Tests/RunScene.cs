@@ -52,7 +52,7 @@ class Run
 			Transform triggers = Node("Triggers", piece.transform, Vector3.zero).transform;
 			piece.AddComponent<SceneReset>().Triggers = triggers;
 			GameObject enter = Node("LevelEnter", triggers, new Vector3(0f, 1f, 10f));
-			Box<BoxCollider>(enter, new Vector3(30f, 10f, 1f), true);
+			Box<BoxCollider>(enter, new Vector3(30f, 40f, 1f), true);
 			enter.AddComponent<EnteringLevel>().Is_T_Environment = corner;
 			if (corner)
 			{
