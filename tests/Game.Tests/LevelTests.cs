@@ -84,6 +84,7 @@ public class LevelTests : GameTest
 		UnityHost.StepSeconds(1f);
 		Assert.Equal("trollie_1", Names(run).Last());
 		Assert.Equal(1, run.level.EnvironmentAdmin.GetEGroupIdx());
+		Assert.InRange(run.level.CurvedMaterials[0].GetVector("_QOffset").x, 2.8f, 3f);
 		run.level.MilleageForGroupChange = 100000;
 		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 15f && run.car.transform.position.z < 50f));
 		UnityHost.StepSeconds(3f);

@@ -195,16 +195,16 @@ class Run
 			// The 2D camera of the HUD and its buttons on layer 15.
 			run.gui = new GameObject("GUICamera").AddComponent<Camera>();
 			run.gui.orthographic = true;
-			run.gui.orthographicSize = 5f;
+			run.gui.orthographicSize = 1024f;
 			run.gui.transform.position = new Vector3(0f, 1000f, 0f);
 			run.gui.gameObject.AddComponent<GUILayer>();
 			run.car.controller.GUICamera = run.gui;
 			run.hud = run.gui.transform;
 			string[] buttons = { "PauseButton", "Ghost", "Horn", "Life", "Magnet", "SlowTime", "Turbo", "OAvoid" };
-			for (int i = 0; i < buttons.Length; i++) HudButton(run, buttons[i], -3f + i * 0.85f, 4.5f);
+			for (int i = 0; i < buttons.Length; i++) HudButton(run, buttons[i], -600f + i * 150f, 900f);
 			run.boost = Node("BoostHook", run.hud, Vector3.zero).AddComponent<BoostHook>();
-			run.boost.boostItemIcon = HudButton(run, "boostHookItem", 1000f, 0f).transform;
-			run.boost.boostMsn = HudButton(run, "boostHookMsn", 2f, 0f).transform;
+			run.boost.boostItemIcon = HudButton(run, "boostHookItem", 1000f, -300f).transform;
+			run.boost.boostMsn = HudButton(run, "boostHookMsn", 300f, -300f).transform;
 			run.boost.ItemsMat = new[] { new Material(Shader.Find("Unlit/Texture")) };
 			run.boost.minTimeToAppear = run.boost.maxTimeToAppear = 1f;
 
@@ -248,8 +248,9 @@ class Run
 	static GameObject HudButton(Run run, string name, float x, float y)
 	{
 		GameObject button = Node(name, run.hud, new Vector3(x, y, 10f));
+		button.transform.localScale = new Vector3(120f, 120f, 1f);
 		button.layer = 15;
-		Box<BoxCollider>(button, new Vector3(0.8f, 0.8f, 1f), false);
+		Box<BoxCollider>(button, Vector3.one, false);
 		button.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
 		return button;
 	}
