@@ -196,8 +196,8 @@ class Run
 			run.gui = new GameObject("GUICamera").AddComponent<Camera>();
 			run.gui.orthographic = true;
 			run.gui.orthographicSize = 1024f;
-			run.gui.transform.position = new Vector3(0f, 1000f, 0f);
-			run.gui.gameObject.AddComponent<GUILayer>();
+			run.gui.transform.position = new Vector3(0f, 0f, -10000f);
+			run.cam.gameObject.AddComponent<GUILayer>();
 			run.car.controller.GUICamera = run.gui;
 			run.hud = run.gui.transform;
 			string[] buttons = { "PauseButton", "Ghost", "Horn", "Life", "Magnet", "SlowTime", "Turbo", "OAvoid" };
@@ -245,9 +245,9 @@ class Run
 		return run;
 	}
 
-	static GameObject HudButton(Run run, string name, float x, float y)
+	static GameObject HudButton(Run run, string name, float x, float y, Transform parent = null)
 	{
-		GameObject button = Node(name, run.hud, new Vector3(x, y, 10f));
+		GameObject button = Node(name, parent ?? run.hud, new Vector3(x, y, 10f));
 		button.transform.localScale = new Vector3(120f, 120f, 1f);
 		button.layer = 15;
 		Box<BoxCollider>(button, Vector3.one, false);
@@ -255,12 +255,101 @@ class Run
 		return button;
 	}
 
+	/// <summary>The pause overlay over the HUD: its buttons on layer 15, the coins and the day's challenge and missions.</summary>
+	public PauseMenu Pause()
+	{
+		using (UnityHost.Scene())
+		{
+			var pause = Node("PauseMenu", null, Vector3.zero).AddComponent<PauseMenu>();
+			pause.GUICamera = gui;
+			pause.pauseButton = hud.Find("PauseButton");
+			pause.pauseScreen = Node("PauseScreen", hud, Vector3.zero).transform;
+			pause.coinsMesh = Node("Coins", pause.pauseScreen, Vector3.zero).AddComponent<TextMesh>();
+			string[] buttons = { "Resume", "Restart", "Menu", "Store", "More", "Replay" };
+			for (int i = 0; i < buttons.Length; i++) HudButton(this, buttons[i], -500f + i * 200f, 0f, pause.pauseScreen);
+			var tasks = Node("Tasks", pause.pauseScreen, Vector3.zero).AddComponent<UITaskManager>();
+			tasks.ChallengeTextMesh = Node("Challenge", tasks.transform, Vector3.zero).AddComponent<TextMesh>();
+			TextMesh[] missions = new TextMesh[3];
+			for (int i = 0; i < 3; i++)
+			{
+				missions[i] = Node("Mission" + i, tasks.transform, Vector3.zero).AddComponent<TextMesh>();
+				Node("Tick", missions[i].transform, Vector3.zero);
+			}
+			tasks.missionMessage_A = missions[0];
+			tasks.missionMessage_B = missions[1];
+			tasks.missionMessage_C = missions[2];
+			pause.pauseScreen.gameObject.SetActiveRecursively(false);
+			return pause;
+		}
+	}
+
+	static ChargesCountdown Countdown(GameObject offer)
+	{
+		var countdown = Node("Countdown", offer.transform, Vector3.zero).AddComponent<ChargesCountdown>();
+		countdown.counterMat = new Material(Shader.Find("Unlit/Texture"));
+		return countdown;
+	}
+
+	static GameObject OfferButton(GameObject offer, string name, float x)
+	{
+		GameObject button = Node(name, offer.transform, new Vector3(x, -300f, 0f));
+		button.transform.localScale = new Vector3(120f, 120f, 1f);
+		button.layer = 15;
+		Box<BoxCollider>(button, Vector3.one, false);
+		return button;
+	}
+
+	static GUITexture OfferTexture(GameObject offer, string name, float x)
+	{
+		GameObject texture = Node(name, offer.transform, Vector3.zero);
+		texture.transform.position = new Vector3(x, 0.3f, 0f);
+		texture.transform.localScale = Vector3.zero;
+		var gui = texture.AddComponent<GUITexture>();
+		gui.pixelInset = new Rect(-50f, -50f, 100f, 100f);
+		return gui;
+	}
+
+	/// <summary>The continue offers a lost run instantiates: pay a charge, buy cables for bananas, or no charges left.</summary>
+	public static void Offers()
+	{
+		using (UnityHost.Assets())
+		{
+			var energy = new GameObject("Recharge_Energy");
+			energy.transform.position = new Vector3(0f, 0f, -9990f);
+			var recharge = energy.AddComponent<RechargeEnergy>();
+			recharge.nCharges = Node("Charges", energy.transform, Vector3.zero).AddComponent<TextMesh>();
+			recharge.timeCounter = Countdown(energy);
+			OfferButton(energy, "Pay", 0f);
+			UnityHost.Register("Prefabs/Recharge_Energy", energy);
+
+			var cables = new GameObject("Recharge_And_Cables");
+			var buy = cables.AddComponent<CablesAndRecharge>();
+			buy.Price = Node("Price", cables.transform, Vector3.zero).AddComponent<GUIText>();
+			buy.Price.text = "3";
+			OfferTexture(cables, "Pay", 0.3f);
+			OfferTexture(cables, "NotNow", 0.7f);
+			UnityHost.Register("Prefabs/Recharge_And_Cables", cables);
+
+			var over = new GameObject("ChargesOver");
+			over.transform.position = new Vector3(0f, 0f, -9990f);
+			over.AddComponent<ChargesOver>().timeCounter = Countdown(over);
+			OfferButton(over, "Pay", 0f);
+			UnityHost.Register("Prefabs/ChargesOver", over);
+		}
+	}
+
+	/// <summary>Taps a button of the 2D camera's layer by its world position.</summary>
+	public void TapGui(Transform button)
+	{
+		Vector3 p = gui.WorldToScreenPoint(button.position);
+		UnityHost.Tap(p.x, p.y);
+		UnityHost.Step(2);
+	}
+
 	/// <summary>Taps a HUD button through the 2D camera.</summary>
 	public void TapHud(string name)
 	{
-		Vector3 p = gui.WorldToScreenPoint(hud.Find(name).position);
-		UnityHost.Tap(p.x, p.y);
-		UnityHost.Step(2);
+		TapGui(hud.Find(name));
 	}
 
 	/// <summary>Taps the start screen and lets the car get going.</summary>

@@ -23,6 +23,9 @@ public abstract class GameTest : IDisposable
 		Challenges.inChallenge = false;
 		IntroToMainMenu.ShowChallenge = false;
 		HookReward.goOff = false;
+		PauseMenu.fromPause = false;
+		PauseMenu.bananas = 0;
+		Fresh(typeof(PauseMenu), "replay", false);
 		Fresh(typeof(AppSession), "isConnected", false);
 		Fresh(typeof(GameAudioControl), "INSTANCEID", -1);
 		Fresh(typeof(GameAudioControl), "SoundON", true);

@@ -1,0 +1,164 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class PauseTests : GameTest
+{
+	static Run Paused(out PauseMenu pause)
+	{
+		Run run = RunTests.Streets();
+		pause = run.Pause();
+		run.Start();
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 60f));
+		run.TapHud("PauseButton");
+		return run;
+	}
+
+	[Fact]
+	public void PauseFreezesTheRunShowsCoinsAndTasksAndResumeGoesOn()
+	{
+		Welderex.Backend.mainBalance = 75;
+		Run run = Paused(out PauseMenu pause);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Everyplay.SharedInstance.paused);
+		Assert.True(pause.pauseScreen.gameObject.activeSelf);
+		Assert.False(pause.pauseButton.gameObject.activeSelf);
+		Assert.Equal("75", pause.coinsMesh.text);
+		UITaskManager tasks = pause.pauseScreen.GetComponentInChildren<UITaskManager>();
+		Assert.Equal(GameController.Instance.TaskAdmin.GetDailyChallengeText(), tasks.ChallengeTextMesh.text);
+		Assert.Equal(GameController.Instance.TaskAdmin.GetMissionTextAt(1), tasks.missionMessage_B.text);
+		float z = run.car.transform.position.z;
+		UnityHost.StepSeconds(1f);
+		Assert.Equal(z, run.car.transform.position.z);
+
+		run.TapGui(pause.pauseScreen.Find("Resume"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Everyplay.SharedInstance.paused);
+		Assert.False(pause.pauseScreen.gameObject.activeSelf);
+		UnityHost.StepSeconds(0.5f);
+		Assert.True(run.car.transform.position.z > z + 5f);
+	}
+
+	[Theory]
+	[InlineData("Restart", "game")]
+	[InlineData("Menu", "menu")]
+	[InlineData("Store", "store")]
+	[InlineData("More", "missions")]
+	public void ALeavingButtonLoadsItsSceneAndStopsTheRecording(string button, string scene)
+	{
+		Run run = Paused(out PauseMenu pause);
+		int bananas = BananaCount.GetBananas();
+		run.TapGui(pause.pauseScreen.Find(button));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(Everyplay.SharedInstance.recording);
+		Assert.True(UnityHost.StepUntil(() => Application.loadedLevelName == scene));
+		Assert.Equal(button == "Menu", PauseMenu.fromPause);
+		Assert.Equal(button == "Menu" ? bananas : 0, PauseMenu.bananas);
+	}
+
+	[Fact]
+	public void InATournamentOnlyResumeWorks()
+	{
+		Challenges.inChallenge = true;
+		Run run = Paused(out PauseMenu pause);
+		foreach (string button in new[] { "Menu", "Restart", "Store", "More", "Replay" }) run.TapGui(pause.pauseScreen.Find(button));
+		UnityHost.Step(5);
+		Assert.Equal("", Application.loadedLevelName);
+		Assert.Equal(0f, Time.timeScale);
+		run.TapGui(pause.pauseScreen.Find("Resume"));
+		Assert.Equal(1f, Time.timeScale);
+	}
+}
+
+public class ContinueTests : GameTest
+{
+	static Run Lost(bool cables, int charges)
+	{
+		Run.Offers();
+		if (cables) GameController.Instance.GPlayData.PlayerBoughtCables();
+		GameController.Instance.GPlayData.SetNumberOfCharges(charges);
+		Run run = RunTests.Streets();
+		run.Start();
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 60f));
+		run.car.ApplyDamage(3);
+		UnityHost.StepSeconds(0.5f);
+		return run;
+	}
+
+	static void TapTexture(string name)
+	{
+		GUITexture texture = Object.FindObjectsOfType(typeof(GUITexture)).Cast<GUITexture>().Single(t => t.name == name);
+		Rect r = texture.GetScreenRect();
+		UnityHost.Tap(r.center.x, r.center.y);
+		UnityHost.Step(2);
+	}
+
+	[Fact]
+	public void PayingAChargeRefillsHealthAndTheRunGoesOn()
+	{
+		Run run = Lost(true, 2);
+		var offer = (RechargeEnergy)Object.FindObjectOfType(typeof(RechargeEnergy));
+		Assert.Equal("2", offer.nCharges.text);
+		run.TapGui(offer.transform.Find("Pay"));
+		Assert.Equal(1, GameController.Instance.GPlayData.GetNumberOfCharges());
+		Assert.Equal(3, HealthBar.GetHealthPoints());
+		Assert.True(offer == null);
+		Assert.True(UnityHost.StepUntil(() => run.car.IsInState(CarStateType.normal) && run.car.controller.IsControllable()));
+		Assert.Equal(3, run.car.GetHealthPoints());
+		float z = run.car.transform.position.z;
+		UnityHost.StepSeconds(1f);
+		Assert.True(run.car.transform.position.z > z + 5f);
+	}
+
+	[Fact]
+	public void CablesAreBoughtWithEnoughBananasAndGrantTheBonusChargesWhileTooFewDoNothing()
+	{
+		Run run = Lost(false, 0);
+		Assert.Equal(2, BananaCount.GetBananas());
+		TapTexture("Pay");
+		Assert.NotNull(Object.FindObjectOfType(typeof(CablesAndRecharge)));
+		Assert.False(GameController.Instance.GPlayData.PlayerHasCables());
+
+		BananaCount.Instance.AddBananas(2);
+		TapTexture("Pay");
+		Assert.Null(Object.FindObjectOfType(typeof(CablesAndRecharge)));
+		Assert.True(GameController.Instance.GPlayData.PlayerHasCables());
+		Assert.Equal(3, GameController.Instance.GPlayData.GetNumberOfCharges());
+		Assert.Equal(1, BananaCount.GetBananas());
+		Assert.True(UnityHost.StepUntil(() => run.car.IsInState(CarStateType.normal)));
+	}
+
+	[Fact]
+	public void NotNowGoesToTheResults()
+	{
+		Lost(false, 0);
+		TapTexture("NotNow");
+		Assert.Equal("results", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void WithNoChargesPayingGivesTheRunsBananasCountsTheRunAndOpensTheStore()
+	{
+		Run run = Lost(true, 0);
+		run.TapGui(((ChargesOver)Object.FindObjectOfType(typeof(ChargesOver))).transform.Find("Pay"));
+		Assert.Equal(2, GameController.Instance.GPlayData.GetNumberOfCoins());
+		Assert.Equal(1, GameController.Instance.GPlayData.GetNRuns());
+		Assert.True(UnityHost.StepUntil(() => Application.loadedLevelName == "store"));
+	}
+
+	[Fact]
+	public void TheCountdownMovesOnEachSecondATapElsewhereSpeedsItAndItsEndShowsTheResults()
+	{
+		Lost(true, 1);
+		var offer = (RechargeEnergy)Object.FindObjectOfType(typeof(RechargeEnergy));
+		Material counter = offer.timeCounter.counterMat;
+		Assert.Equal(8 * 0.111111f, counter.GetTextureOffset("_MainTex").x, 3);
+		UnityHost.StepSeconds(1f);
+		Assert.Equal(7 * 0.111111f, counter.GetTextureOffset("_MainTex").x, 3);
+		UnityHost.Tap(600f, 900f);
+		UnityHost.Step(2);
+		Assert.Equal(6 * 0.111111f, counter.GetTextureOffset("_MainTex").x, 3);
+		Assert.True(UnityHost.StepUntil(() => Application.loadedLevelName == "results", 500));
+		Assert.False(Everyplay.SharedInstance.recording);
+	}
+}
