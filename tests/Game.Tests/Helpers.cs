@@ -181,15 +181,18 @@ static class Screens
 		return control;
 	}
 
-	/// <summary>The results screen after a run of the given distance: ResultsGUI with its counts, seal and buttons.</summary>
-	public static ResultsGUI Results(out Camera cam)
+	/// <summary>The results screen: ResultsGUI with its counts, seal and buttons, and a run's distance counter unless the run's own is still there.</summary>
+	public static ResultsGUI Results(out Camera cam, bool counter = true)
 	{
 		using (UnityHost.Scene())
 		{
 			cam = Scene.MainCamera();
-			var kms = new GameObject("KMSCounter").AddComponent<KMSCounter>();
-			kms.counter = Prefabs.Child<TextMesh>(kms.gameObject, "Counter");
-			kms.player = new GameObject("Car").transform;
+			if (counter)
+			{
+				var kms = new GameObject("KMSCounter").AddComponent<KMSCounter>();
+				kms.counter = Prefabs.Child<TextMesh>(kms.gameObject, "Counter");
+				kms.player = new GameObject("Car").transform;
+			}
 			var results = new GameObject("ResultsGUI").AddComponent<ResultsGUI>();
 			results.BananaScore = Prefabs.Child<TextMesh>(results.gameObject, "Bananas");
 			results.KMSScore = Prefabs.Child<TextMesh>(results.gameObject, "KMS");

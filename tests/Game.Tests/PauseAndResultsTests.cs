@@ -162,3 +162,89 @@ public class ContinueTests : GameTest
 		Assert.False(Everyplay.SharedInstance.recording);
 	}
 }
+
+public class ResultsTests : GameTest
+{
+	/// <summary>A run that picked its two bananas and stopped; then the results screen over it.</summary>
+	static ResultsGUI AfterARun(out Camera cam, out int kms)
+	{
+		Run run = RunTests.Streets();
+		run.Start();
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 60f));
+		run.car.gameObject.SetActive(false);
+		UnityHost.Step(2);
+		kms = KMSCounter.GetKMS();
+		Camera main = run.cam;
+		main.tag = "Untagged";
+		ResultsGUI results = Screens.Results(out cam, false);
+		results.ScoreDefs = new TotalScoreDefs { bananasPercent = 50f, kmsInRow = 30, kmsExtra = 1, scoreForExtraKms = 2 };
+		return results;
+	}
+
+	[Fact]
+	public void TheCountsRunUpTheTotalFollowsTheDefinitionsANewBestIsStampedAndTheBananasAreGivenOnce()
+	{
+		ResultsGUI results = AfterARun(out Camera cam, out int kms);
+		UnityHost.StepSeconds(6f);
+		Assert.Equal("0000" + kms, results.KMSScore.text);
+		int total = Mathf.FloorToInt(0.01f * (50f * 2 + 10f * kms)) + 50 + (kms - 30) * 2;
+		Assert.Equal(total.ToString(), results.TotalScore.text);
+		Assert.Equal((2 + 100 * (total / 100)).ToString(), results.BananaScore.text);
+		Assert.Equal(total, GameController.Instance.GPlayData.GetBestScore());
+		Assert.True(results.Sello.gameObject.activeSelf);
+		Assert.Equal(2, GameController.Instance.GPlayData.GetNumberOfCoins());
+		Assert.Equal(1, GameController.Instance.GPlayData.GetNRuns());
+
+		Scene.Tap(cam, GameObject.Find("Menu").transform);
+		Assert.True(UnityHost.StepUntil(() => Application.loadedLevelName == "menu"));
+		Assert.Equal(2, GameController.Instance.GPlayData.GetNumberOfCoins());
+		Assert.Equal(1, GameController.Instance.GPlayData.GetNRuns());
+	}
+
+	[Fact]
+	public void ATapSkipsEachCountToItsEndAndAScoreUnderTheBestIsNotStamped()
+	{
+		GameController.Instance.GPlayData.UpdateBestScoreTo(100000);
+		ResultsGUI results = AfterARun(out Camera cam, out int kms);
+		UnityHost.StepSeconds(1.05f);
+		Assert.Equal(ScoreType.none, results.animScoreType);
+		UnityHost.StepSeconds(0.1f);
+		for (int i = 0; i < 3; i++)
+		{
+			UnityHost.Tap(10f, 10f);
+			UnityHost.Step(3);
+		}
+		Assert.Equal("0000" + kms, results.KMSScore.text);
+		Assert.Equal(ScoreType.none, results.animScoreType);
+		Assert.Equal(100000, GameController.Instance.GPlayData.GetBestScore());
+		Assert.False(results.Sello.gameObject.activeSelf);
+	}
+
+	[Theory]
+	[InlineData("Restart", "game")]
+	[InlineData("Store", "store")]
+	public void RestartAndStoreLeaveAfterGivingTheBananas(string button, string scene)
+	{
+		AfterARun(out Camera cam, out int kms);
+		UnityHost.Step(2);
+		Scene.Tap(cam, GameObject.Find(button).transform);
+		UnityHost.Step(2);
+		Assert.Equal(2, GameController.Instance.GPlayData.GetNumberOfCoins());
+		Assert.True(UnityHost.StepUntil(() => Application.loadedLevelName == scene));
+	}
+
+	[Fact]
+	public void ASharedVideoPaysAndCompletesTheVideoChallenge()
+	{
+		PlayerPrefs.SetInt("tm_cchallenge", 3);
+		int ads = ApplifierImpactMobile.shown;
+		Screens.Results(out Camera cam);
+		UnityHost.Step(2);
+		Everyplay.SharedInstance.StartRecording();
+		Everyplay.SharedInstance.StopRecording();
+		Everyplay.SharedInstance.Share();
+		Assert.True(GameController.Instance.TaskAdmin.IsCompleted(taskType.challenge, 3));
+		Assert.Equal(10 + 200, GameController.Instance.GPlayData.GetNumberOfCoins());
+		Assert.Equal(ads + 1, ApplifierImpactMobile.shown);
+	}
+}
