@@ -38,6 +38,7 @@ namespace Welderex
 			realMoneyPaid = false;
 			promotionsShown.Clear();
 			promotionsAvailable = null;
+			com.welderex.Records.Reset();
 		}
 	}
 
