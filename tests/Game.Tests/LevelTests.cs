@@ -16,7 +16,7 @@ public class LevelTests : GameTest
 		UnityHost.Step(2);
 		Assert.Equal(new[] { 0f, 100f }, Pieces(run).Select(p => p.transform.position.z));
 		Assert.True(run.start.gameObject.activeSelf);
-		Assert.Single(run.level.GetComponentsInChildren<Obstacle>().Where(o => o.transform.position.z == 80f));
+		Assert.Single(run.level.GetComponentsInChildren<Obstacle>(), o => o.transform.position.z == 80f);
 		run.Start();
 
 		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 115f));

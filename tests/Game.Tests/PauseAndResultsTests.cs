@@ -18,7 +18,24 @@ public class PauseTests : GameTest
 	public void PauseFreezesTheRunShowsCoinsAndTasksAndResumeGoesOn()
 	{
 		Welderex.Backend.mainBalance = 75;
-		Run run = Paused(out PauseMenu pause);
+		Run run = RunTests.Streets();
+		PauseMenu pause = run.Pause();
+		BarsAnimation bars;
+		using (UnityHost.Scene())
+		{
+			bars = new GameObject("TopBars").AddComponent<BarsAnimation>();
+			bars.transform.position = new Vector3(0f, 900f, -9990f);
+			bars.cam2D = run.gui;
+			bars.ChargesBar = Prefabs.Child<MeshRenderer>(bars.gameObject, "ChargesBar").transform;
+			bars.BananasBar = Prefabs.Child<MeshRenderer>(bars.gameObject, "BananasBar").transform;
+			bars.PowerUpsLateralBars = new GameObject("PowerUpBars").transform;
+		}
+		float barsY = bars.transform.position.y;
+		run.Start();
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 60f));
+		run.TapHud("PauseButton");
+		UnityHost.StepSeconds(0.1f);
+		Assert.Equal(-bars.ChargesBar.position.x, bars.BananasBar.position.x);
 		Assert.Equal(0f, Time.timeScale);
 		Assert.True(Everyplay.SharedInstance.paused);
 		Assert.True(pause.pauseScreen.gameObject.activeSelf);
@@ -31,12 +48,17 @@ public class PauseTests : GameTest
 		UnityHost.StepSeconds(1f);
 		Assert.Equal(z, run.car.transform.position.z);
 
+		Assert.Equal(barsY + 400f, bars.transform.position.y, 1);
+		Assert.False(bars.ChargesBar.gameObject.activeSelf);
+
 		run.TapGui(pause.pauseScreen.Find("Resume"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Everyplay.SharedInstance.paused);
 		Assert.False(pause.pauseScreen.gameObject.activeSelf);
-		UnityHost.StepSeconds(0.5f);
+		UnityHost.StepSeconds(1.1f);
 		Assert.True(run.car.transform.position.z > z + 5f);
+		Assert.Equal(barsY, bars.transform.position.y, 1);
+		Assert.True(bars.ChargesBar.gameObject.activeSelf);
 	}
 
 	[Theory]

@@ -260,6 +260,29 @@ public class AudioAndResolutionTests : GameTest
 		Assert.Equal("bgm1", audio.audio.clip.name);
 	}
 
+	[Fact]
+	public void ASoundOnTheRoadGrowsLouderAsTheCarComesAndGoesBackToThePoolOnceItIsPast()
+	{
+		Run run = RunTests.Streets();
+		run.Start();
+		AudioObject3D siren;
+		using (UnityHost.Scene())
+		{
+			siren = new GameObject("Siren").AddComponent<AudioObject3D>();
+			siren.gameObject.AddComponent<AudioSource>();
+			siren.transform.position = new Vector3(4.2f, 1f, 150f);
+		}
+		UnityHost.Step(2);
+		Assert.Equal(0f, siren.audio.volume);
+		Assert.True(siren.audio.isPlaying);
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 100f));
+		float nearer = siren.audio.volume;
+		Assert.InRange(nearer, 0.5f, 1f);
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 140f));
+		Assert.True(siren.audio.volume > nearer);
+		Assert.True(UnityHost.StepUntil(() => !siren.gameObject.activeSelf, 600));
+	}
+
 	[Theory]
 	[InlineData(768, 1024, 1f, 0.5f)]
 	[InlineData(640, 1136, 2f, 640f / 1536f)]
