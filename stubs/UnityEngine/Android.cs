@@ -12,6 +12,7 @@ namespace UnityEngine
 	public class AndroidJavaObject : IDisposable
 	{
 		static readonly Dictionary<IntPtr, object> handles = new Dictionary<IntPtr, object>();
+		static readonly Dictionary<object, IntPtr> handleOf = new Dictionary<object, IntPtr>(ReferenceEqualityComparer.Instance);
 		static long nextHandle = 1;
 		internal readonly Type javaClass;
 		internal readonly object target;
@@ -41,9 +42,10 @@ namespace UnityEngine
 		internal static IntPtr Handle(object value)
 		{
 			if (value == null) return IntPtr.Zero;
-			foreach (var pair in handles) if (ReferenceEquals(pair.Value, value)) return pair.Key;
+			if (handleOf.TryGetValue(value, out IntPtr known)) return known;
 			var h = new IntPtr(nextHandle++);
 			handles[h] = value;
+			handleOf[value] = h;
 			return h;
 		}
 		internal static object Resolve(IntPtr handle) { handles.TryGetValue(handle, out object value); return value; }

@@ -2,13 +2,13 @@
 // plain and in memory. Login, the session's state, the main-currency balance, the catalog read from
 // catalog.json beside this file, cached images (a blank placeholder), promotions and purchases. Buying with
 // virtual currency takes the price from the balance when it covers it; real-money purchases answer unpaid
-// unless a test's own call has set them paid. Arrays cross to the game as handles, as the SDK's native side does.
+// unless a test's own call has set them paid. Arrays cross to the game as handles of the engine stand-in's
+// Android bridge, as the SDK's native side does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Text.Json;
 using UnityEngine;
 
@@ -26,8 +26,8 @@ namespace Welderex
 		internal static Promotion.PromotionsAvailable promotionsAvailable;
 		internal static JsonElement catalog = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "catalog.json"))).RootElement;
 
-		internal static IntPtr Handle(object[] items) { return GCHandle.ToIntPtr(GCHandle.Alloc(items)); }
-		internal static T[] Items<T>(IntPtr handle, int size) { return handle == IntPtr.Zero ? new T[0] : ((object[])GCHandle.FromIntPtr(handle).Target).Cast<T>().Take(size).ToArray(); }
+		internal static IntPtr Handle(object[] items) { return AndroidJavaObject.Handle(items); }
+		internal static T[] Items<T>(IntPtr handle, int size) { return handle == IntPtr.Zero ? new T[0] : ((object[])AndroidJavaObject.Resolve(handle)).Cast<T>().Take(size).ToArray(); }
 		internal static Error Fail(int id, string message) { return new Error { Id = id, Message = message }; }
 
 		internal static void Reset()
