@@ -121,17 +121,11 @@ namespace UnityEngine
 			hit = new WheelHit();
 			if (!Live) return false;
 			var ray = new Ray(transform.position, -transform.up);
-			float nearest = float.MaxValue;
-			foreach (Collider c in Physics.colliders.ToArray())
-			{
-				if (!c.Live || c.isTrigger || c is WheelCollider || (c.attachedRigidbody != null && c.attachedRigidbody == attachedRigidbody)) continue;
-				if (Physics.Hit(c, ray, radius + suspensionDistance, out RaycastHit h) && h.distance < nearest)
-				{
-					nearest = h.distance;
-					hit = new WheelHit { point = h.point, normal = h.normal, collider = c };
-				}
-			}
-			return nearest < float.MaxValue;
+			Rigidbody own = attachedRigidbody;
+			IEnumerable<Collider> ground = Physics.Live(Physics.AllLayers).Where(c => !c.isTrigger && !(c is WheelCollider) && (c.attachedRigidbody == null || c.attachedRigidbody != own));
+			if (!Physics.Nearest(ray, radius + suspensionDistance, ground, out RaycastHit h)) return false;
+			hit = new WheelHit { point = h.point, normal = h.normal, collider = h.collider };
+			return true;
 		}
 	}
 
@@ -204,7 +198,7 @@ namespace UnityEngine
 		internal static readonly List<Collider> colliders = new List<Collider>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-		static IEnumerable<Collider> Live(int layerMask)
+		internal static IEnumerable<Collider> Live(int layerMask)
 		{
 			return colliders.ToArray().Where(c => c.Live && (layerMask & (1 << c.gameObject.layer)) != 0);
 		}
@@ -213,9 +207,9 @@ namespace UnityEngine
 		{
 			hit = new RaycastHit();
 			// As in Unity, a ray that starts inside a collider does not hit it.
-			if (!c.bounds.IntersectRay(ray, out float d) || d > maxDistance || d <= 0f) return false;
-			Vector3 point = ray.GetPoint(d), normal = Vector3.zero;
 			Bounds b = c.bounds;
+			if (!b.IntersectRay(ray, out float d) || d > maxDistance || d <= 0f) return false;
+			Vector3 point = ray.GetPoint(d), normal = Vector3.zero;
 			float nearest = float.MaxValue;
 			// The normal is that of the box face the ray comes in through.
 			for (int i = 0; i < 3; i++)
@@ -230,11 +224,14 @@ namespace UnityEngine
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return Nearest(ray, maxDistance, Live(layerMask), out hitInfo); }
+
+		/// <summary>The nearest of the candidates that the ray hits within the distance.</summary>
+		internal static bool Nearest(Ray ray, float maxDistance, IEnumerable<Collider> candidates, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit();
 			bool found = false;
-			foreach (Collider c in Live(layerMask))
+			foreach (Collider c in candidates)
 				if (Hit(c, ray, maxDistance, out RaycastHit h) && (!found || h.distance < hitInfo.distance)) { hitInfo = h; found = true; }
 			return found;
 		}
