@@ -7,7 +7,7 @@ public class StoreTests : GameTest
 {
 	static T[] All<T>() { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
 	static PowerUpGoodUI Row(string title) { return All<PowerUpGoodUI>().Single(r => r.pUpParts.TitleMesh.text == title); }
-	static Transform Button(Component row, string name) { return row.GetComponentsInChildren<Transform>().Single(t => t.name == name); }
+	internal static Transform Button(Component row, string name) { return row.GetComponentsInChildren<Transform>().Single(t => t.name == name); }
 
 	[Fact]
 	public void OpeningTheStoreLoadsTheRowsAndTheCountersAndBuyingAPowerUpTakesItsPrice()
@@ -40,7 +40,6 @@ public class StoreRuleTests : GameTest
 {
 	static void Tap(Camera cam, Transform button) { Scene.Tap(cam, button); UnityHost.Step(3); }
 	static Transform Find(string name, string child = null) { Transform t = GameObject.Find(name).transform; return child == null ? t : t.Find(child); }
-	static Transform Button(Component row, string name) { return row.GetComponentsInChildren<Transform>().Single(t => t.name == name); }
 
 	[Fact]
 	public void AnUpgradeNeedsMoreCoinsThanItCostsAndAMorphLevelStopsAtTheTop()
@@ -52,11 +51,11 @@ public class StoreRuleTests : GameTest
 		UnityHost.Step(3);
 		PowerUpGoodUI turbo = Object.FindObjectsOfType(typeof(PowerUpGoodUI)).Cast<PowerUpGoodUI>().Single(r => r.LevelsPack.pType == PowerUpType.TurboBumper);
 
-		Tap(cam, Button(turbo, "ItemUpgrade"));
+		Tap(cam, StoreTests.Button(turbo, "ItemUpgrade"));
 		Assert.Equal(1, GameController.Instance.GPlayData.GetLevelForPowerUp(PowerUpType.TurboBumper));
 		Assert.Equal(100 + 200, Backend.mainBalance);
 		Backend.mainBalance = 1000;
-		Tap(cam, Button(turbo, "ItemUpgrade"));
+		Tap(cam, StoreTests.Button(turbo, "ItemUpgrade"));
 		Assert.Equal(1, GameController.Instance.GPlayData.GetLevelForPowerUp(PowerUpType.TurboBumper));
 		Assert.True(store.m_StoreViews[1].gameObject.activeSelf);
 
@@ -64,11 +63,11 @@ public class StoreRuleTests : GameTest
 		Tap(cam, Find("tab"));
 		Backend.mainBalance = 3000;
 		MorphGoodUI morphUp = store.m_StoreViews[0].SectionRoots[1].GetComponentsInChildren<MorphGoodUI>().Single(r => r.GetMyType() == MorphStateType.morphUp);
-		Tap(cam, Button(morphUp, "mItemBuy"));
+		Tap(cam, StoreTests.Button(morphUp, "mItemBuy"));
 		Assert.Equal(3, GameController.Instance.GPlayData.GetLevelForMorph(MorphStateType.morphUp));
 		Assert.Equal(0, Backend.mainBalance);
 		Backend.mainBalance = 5000;
-		Tap(cam, Button(morphUp, "mItemBuy"));
+		Tap(cam, StoreTests.Button(morphUp, "mItemBuy"));
 		Assert.Equal(3, GameController.Instance.GPlayData.GetLevelForMorph(MorphStateType.morphUp));
 		Assert.Equal(5000, Backend.mainBalance);
 	}
@@ -85,7 +84,7 @@ public class StoreRuleTests : GameTest
 		Tap(cam, Find("tab"));
 		FreeCoinGoodUI[] gifts = store.m_StoreViews[1].GetComponentsInChildren<FreeCoinGoodUI>();
 		Assert.Equal(new[] { "Like us", "Follow us", "Rate the game" }, gifts.Select(g => g.fCoinParts.TitleMesh.text));
-		Tap(cam, Button(gifts[0], "ItemBuy"));
+		Tap(cam, StoreTests.Button(gifts[0], "ItemBuy"));
 		Assert.Equal(new[] { "https://example.com/like" }, UnityHost.OpenedUrls);
 		Assert.Equal(150, Backend.mainBalance);
 		Assert.Equal("150", store.CoinsCounter.text);
