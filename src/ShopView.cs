@@ -215,9 +215,8 @@ public class ShopView : StoreViewBase {
 		
 		int coins = GameController.Instance.GPlayData.GetNumberOfCoins();
 		int upgradeCost = PowerUpStoreItems[BUYING_ITEM].GetUpgradeCost();
-		// The comparison is strict, so having exactly the cost in coins is refused. The coin cost
-		// and the level change happen here locally, with no service call.
-		if(upgradeCost < coins) {
+		// The coin cost and the level change happen here locally, with no service call.
+		if(upgradeCost <= coins) {
 			GameController.Instance.GPlayData.SpendNumberOfCoins(upgradeCost);
 			PowerUpStoreItems[BUYING_ITEM].UpgradeLevel();
 			GameEventsManager.InvokeCallback(GameEvents.SomeBuyed);

@@ -180,7 +180,7 @@ public class StoreGUIControl : MonoBehaviour
 				t.parent.SendMessage(RollOverType, 1);
 				break;
 			case "Shop":				
-				t.parent.SendMessage(RollOverType, 0);
+				t.parent.SendMessage(RollOverType, (object)0);
 				break;
 			default :
 				t.SendMessage(RollOverType);

@@ -42,7 +42,7 @@ public class StoreRuleTests : GameTest
 	static Transform Find(string name, string child = null) { Transform t = GameObject.Find(name).transform; return child == null ? t : t.Find(child); }
 
 	[Fact]
-	public void AnUpgradeNeedsMoreCoinsThanItCostsAndAMorphLevelStopsAtTheTop()
+	public void AnUpgradeIsBoughtWithExactlyItsCostAndAMorphLevelStopsAtTheTop()
 	{
 		Backend.mainBalance = 600;
 		GameController.Instance.GPlayData.AddLevelForMorph(MorphStateType.morphUp);
@@ -56,7 +56,11 @@ public class StoreRuleTests : GameTest
 		Assert.Equal(100 + 200, Backend.mainBalance);
 		Backend.mainBalance = 1000;
 		Tap(cam, StoreTests.Button(turbo, "ItemUpgrade"));
-		Assert.Equal(1, GameController.Instance.GPlayData.GetLevelForPowerUp(PowerUpType.TurboBumper));
+		Assert.Equal(2, GameController.Instance.GPlayData.GetLevelForPowerUp(PowerUpType.TurboBumper));
+		Assert.Equal(0, Backend.mainBalance);
+		Backend.mainBalance = 1499;
+		Tap(cam, StoreTests.Button(turbo, "ItemUpgrade"));
+		Assert.Equal(2, GameController.Instance.GPlayData.GetLevelForPowerUp(PowerUpType.TurboBumper));
 		Assert.True(store.m_StoreViews[1].gameObject.activeSelf);
 
 		Tap(cam, Find("Shop"));
@@ -121,6 +125,14 @@ public class StoreRuleTests : GameTest
 	{
 		StoreViewsManager store = Screens.Store(out Camera cam);
 		UnityHost.Step(3);
+		Mesh viewButtons = Find("ViewButtons").GetComponent<MeshButtonRollOver>().M;
+		Vector3 shop = cam.WorldToScreenPoint(Find("Shop").position);
+		UnityHost.Touch(new Touch { position = shop, phase = TouchPhase.Began });
+		UnityHost.Step();
+		Assert.Equal(0.2f, viewButtons.colors[0].a);
+		UnityHost.Touch(new Touch { position = shop, phase = TouchPhase.Ended });
+		UnityHost.Step();
+		Assert.Equal(1f, viewButtons.colors[0].a);
 		Transform target = store.GUIControl.ScrollTargetObj;
 		UnityHost.Swipe(new Vector2(320f, 200f), new Vector2(320f, 400f));
 		UnityHost.Step(7);
