@@ -67,6 +67,7 @@ public class GameController : MonoBehaviour {
 		TaskAdmin=new TaskManager();
 		GPlayData=new GameplayData();
 		TaskAdmin.ResetGameCenter();
+		TaskAdmin.Start();
 	}
 	//--------------------------------
 	// LEVEL HANDLING

@@ -7,7 +7,7 @@ using System.Collections;
 /// </summary>
 public class TaskCheckerM17 : TaskCheckerBase {
 
-	private const int MetersNeeded = 10000;
+	private const int MetersNeeded = 3000;
 	
 	private bool OnCycle;
 	

@@ -186,8 +186,8 @@ public class TaskCheckerM7 : TaskCheckerBase
 
 		while (mRunning) 
 		{
-			// The loop waits here while the game scene is loaded and only counts time outside it.
-			while((Application.loadedLevelName == "game")) { yield return new WaitForSeconds(3); } //If loaded level is game, we wait a lot, (very quick check)
+			// The loop waits here while the game scene is not loaded and only counts time inside it.
+			while((Application.loadedLevelName != "game")) { yield return new WaitForSeconds(3); } //If loaded level is not game, we wait a lot, (very quick check)
 
 			while (PauseMenu.isGamePaused()) {  yield return new WaitForFixedUpdate(); }
 
@@ -339,7 +339,7 @@ public class TaskCheckerM14 : TaskCheckerBase
 #region Task Checker M15 Power Pack
 public class TaskCheckerM15 : TaskCheckerBase
 {
-	const int nPowerUps = 8;
+	const int nPowerUps = 7;
 	Hashtable mPowerupsUsed;
 	
 	public TaskCheckerM15(taskType tType, int id) : base(tType,id) { mPowerupsUsed = new Hashtable(); }
@@ -367,7 +367,7 @@ public class TaskCheckerM15 : TaskCheckerBase
 	
 	void OnPowerUpUsed(PowerUpType t)
 	{
-		// Each power-up type counts once per game, so 8 different types must be used.
+		// Each power-up type counts once per game, so 7 different types must be used.
 		if(!mPowerupsUsed.ContainsKey(t))
 		{
 			mPowerupsUsed.Add(t, true);

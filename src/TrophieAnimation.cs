@@ -42,11 +42,11 @@ public class TrophieAnimation : MonoBehaviour {
 	
 	private IEnumerator Animate(){
 		iTween.MoveTo(gameObject, iTween.Hash("position", inPos, "time", 1f, 
-			"easeTye", iTween.EaseType.linear));
+			"easetype", iTween.EaseType.linear));
 		// One second sliding in, then about one second held on screen before sliding out.
 		yield return new WaitForSeconds(2f);
 		iTween.MoveTo(gameObject, iTween.Hash("position", outPos, "time", 1f, 
-			"easeTye", iTween.EaseType.linear));
+			"easetype", iTween.EaseType.linear));
 		yield return new WaitForSeconds(1.5f);
 	}
 }

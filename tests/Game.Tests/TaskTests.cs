@@ -23,7 +23,10 @@ public class TaskTests : GameTest
 		Assert.Equal(100, game.GPlayData.GetNumberOfCoins());
 		Assert.Contains(new System.Collections.Generic.KeyValuePair<string, double>("TaskM2", 100), Social.reports);
 		UnityHost.Step();
-		Assert.Equal("Choca con 3 camiones \n de 'delivery'.", Object.FindObjectOfType<TrophieAnimation>().TextInfo.text);
+		TrophieAnimation trophy = Object.FindObjectOfType<TrophieAnimation>();
+		Assert.Equal("Choca con 3 camiones \n de 'delivery'.", trophy.TextInfo.text);
+		UnityHost.StepSeconds(0.5f);
+		Assert.InRange(trophy.transform.position.y, -55f, -45f);
 
 		Hit(ObsCrashType.deliveryTruck);
 		Hit(ObsCrashType.deliveryTruck);
@@ -32,6 +35,27 @@ public class TaskTests : GameTest
 
 		App.Restart();
 		Assert.Equal("Recoge 3000 bananas", GameController.Instance.TaskAdmin.GetMissionTextAt(1));
+	}
+
+	[Fact]
+	public void InARunAllPowerUpsThreeThousandMetresAndFourMinutesOfPlayCompleteTheirMissions()
+	{
+		GameController game = GameController.Instance;
+		UnityHost.Step();
+		game.StartCoroutine(game.LoadLevel(sceneType.game));
+		Assert.True(UnityHost.StepUntil(() => KMSCounter.Instance != null));
+		Transform car = KMSCounter.Instance.player = new GameObject("Car").transform;
+		GameEventsManager.InvokeCallback(GameEvents.GameStart);
+		for (var t = PowerUpType.SlowDown; t <= PowerUpType.AvoidObs; t++) GameEventsManager<PowerUpType>.InvokeCallback(GameEvents.PUsedPowerUp, t);
+		Assert.True(game.TaskAdmin.IsCompleted(taskType.mission, 15));
+
+		UnityHost.Step();
+		car.position = new Vector3(0f, 0f, 3000f);
+		UnityHost.StepSeconds(2f);
+		Assert.True(game.TaskAdmin.IsCompleted(taskType.mission, 17));
+		Assert.False(game.TaskAdmin.IsCompleted(taskType.mission, 7));
+		UnityHost.StepSeconds(245f);
+		Assert.True(game.TaskAdmin.IsCompleted(taskType.mission, 7));
 	}
 }
 
@@ -105,11 +129,15 @@ public class SavedProgressTests : GameTest
 			data.GetLevelForMorph(MorphStateType.morphUp), data.GetNumberOfCharges(), data.GetNRuns(), data.GetBestScore() });
 		Assert.True(data.PlayerHasCables());
 
+		UnityHost.Step();
 		GameController.Instance.EraseAllData();
 		data = GameController.Instance.GPlayData;
 		Assert.Equal(new[] { 0, 0, 0, 0, 0, 0, 0 }, new[] { data.GetStockForPowerUp(PowerUpType.Magnet), data.GetLevelForPowerUp(PowerUpType.Magnet),
 			data.GetLevelForMorph(MorphStateType.morphUp), data.GetNumberOfCharges(), data.GetNRuns(), data.GetBestScore(), data.GetNumberOfCoins() });
 		Assert.False(data.PlayerHasCables());
+		UnityHost.Step();
+		GameEventsManager<ObsCrashType>.InvokeCallback(GameEvents.PlayerHitObs, ObsCrashType.greenCar);
+		Assert.True(GameController.Instance.TaskAdmin.IsCompleted(taskType.mission, 1));
 	}
 
 	[Fact]
