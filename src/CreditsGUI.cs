@@ -92,6 +92,7 @@ public class CreditsGUI : MonoBehaviour {
 			
 			textPos += new Vector3(0, currNormPos.y * dist * 5, 0);
 			textPos.y = Mathf.Clamp(textPos.y, -1350, 9000f);
+			prevPos = userPos;
 			
 		}
 	}

@@ -21,5 +21,8 @@ public class FlurryIOSUseexample : MonoBehaviour {
         if(Application.platform != RuntimePlatform.IPhonePlayer) {
             Debug.LogWarning("Note: events will be reported only from device");
         }
+        else {
+            FlurryAgent.Instance.logEvent("Report Events");
+        }
     }
 }

@@ -234,16 +234,15 @@ public class MenuGUI : MonoBehaviour {
 	{
 		Debug.Log("MAKE SURE FB CONNECTION SUCCESS IS ONLY HAPPENING 1 TIME (you shouldnt see this more that 1 time)");
 		
-		GameController.Instance.GPlayData.GiveNumberOfCoins(nBananasForFacebookConnect);
-		
 		FBConnectGUI.SetActiveRecursively(false);
 		FBFriendsGUI.SetActiveRecursively(true);
 		
-		// Guard so the friends list flag is set once even if success is reported repeatedly; the
-		// coin grant above is not guarded.
+		// Guard so the coins are paid and the friends list made once even if success is reported
+		// repeatedly.
 		if (FacebookListGenerated) return;
 		
 		FacebookListGenerated = true;
+		GameController.Instance.GPlayData.GiveNumberOfCoins(nBananasForFacebookConnect);
 		FB.GetFriendScores(OnFriendScores);
 	}
 

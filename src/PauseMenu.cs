@@ -62,7 +62,9 @@ public class PauseMenu : MonoBehaviour {
         pauseScreen.gameObject.SetActiveRecursively(false);
 		pauseButton.gameObject.active = true;
         GameEventsManager.InvokeCallback(GameEvents.GameUnPaused);
-        if (!replay)
+        if (!GameController.Instance.GPlayData.GetEveryPlayActive())
+            replay = false;
+        else if (!replay)
             Everyplay.SharedInstance.ResumeRecording();
         else
         {

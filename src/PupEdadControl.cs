@@ -12,9 +12,11 @@ public class PupEdadControl : MonoBehaviour {
 
     private int mEdad;
 
-    void awake()
+    void Awake()
     {
-        
+        // An answered pop-up is not shown again.
+        if (GameController.Instance.GPlayData.HasShownEdadPopUp())
+            Destroy(this.gameObject);
     }
     
     // Update is called once per frame

@@ -7,6 +7,8 @@ public class SoundTextSwap : MonoBehaviour {
 	void OnEnable(){
 		GameEventsManager.addListener(GameEvents.SoundON, new Callback(SwapTextureON));
 		GameEventsManager.addListener(GameEvents.SoundOFF, new Callback(SwapTextureOFF));
+		if(GameAudioControl.GetSoundState()) SwapTextureON();
+		else SwapTextureOFF();
 	}
 	
 	/// <summary>

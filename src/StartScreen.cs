@@ -35,7 +35,8 @@ public class StartScreen : MonoBehaviour {
     }
 
     void StartPlaying() {
-        Everyplay.SharedInstance.StartRecording();
+        if (GameController.Instance.GPlayData.GetEveryPlayActive())
+            Everyplay.SharedInstance.StartRecording();
         player.position = SpawnPoint.position;
         player.rotation = SpawnPoint.rotation;
         player.gameObject.SetActiveRecursively(true);

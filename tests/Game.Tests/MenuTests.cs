@@ -114,7 +114,7 @@ public class MenuTests : GameTest
 	[Theory]
 	[InlineData("21", true)]
 	[InlineData("9", false)]
-	public void AgePopUpTurnsRecordingOnFromThirteenAndOffBelow(string typed, bool recording)
+	public void AgePopUpTurnsRecordingOnFromThirteenAndOffBelowAndIsNotShownAgain(string typed, bool recording)
 	{
 		GameController.Instance.GPlayData.SetEveryPlayToInactive();
 		PupEdadControl popUp = AgePopUp(out Camera cam, out Transform age, out Transform ok);
@@ -135,5 +135,19 @@ public class MenuTests : GameTest
 		Assert.True(popUp == null);
 		Assert.Equal(recording, GameController.Instance.GPlayData.GetEveryPlayActive());
 		Assert.True(GameController.Instance.GPlayData.HasShownEdadPopUp());
+
+		App.Restart();
+		popUp = AgePopUp(out cam, out age, out ok);
+		UnityHost.Step();
+		Assert.True(popUp == null);
+		App.Restart();
+		Run run = RunTests.Streets();
+		PauseMenu pause = run.Pause();
+		run.Start();
+		Assert.Equal(recording, Everyplay.SharedInstance.recording);
+		run.TapHud("PauseButton");
+		run.TapGui(pause.pauseScreen.Find("Replay"));
+		run.TapGui(pause.pauseScreen.Find("Resume"));
+		Assert.Equal(recording, Everyplay.SharedInstance.recording);
 	}
 }

@@ -33,7 +33,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void SoundTurnsOffAndOnAgain()
+	public void SoundTurnsOffAndOnAgainAndTheIconShowsItOnReturn()
 	{
 		SettingsGUIControl settings = Settings(out Camera cam, out GameAudioControl audio, out SoundTextSwap icon);
 		UnityHost.Step(2);
@@ -48,6 +48,11 @@ public class SettingsTests : GameTest
 		Assert.Empty(audio.FXObject.audio.oneShots);
 		Assert.Equal("off", icon.renderer.material.mainTexture.name);
 
+		Scene.Tap(cam, GameObject.Find("Credits").transform);
+		Assert.True(UnityHost.StepUntil(() => Application.loadedLevelName == "credits"));
+		Settings(out cam, out _, out icon);
+		UnityHost.Step(2);
+		Assert.Equal("off", icon.renderer.material.mainTexture.name);
 		Scene.Tap(cam, GameObject.Find("Sound").transform);
 		UnityHost.Step(2);
 		GameEventsManager<int>.InvokeCallback(GameEvents.PlaySound, 2);
@@ -93,7 +98,7 @@ public class SettingsTests : GameTest
 	}
 
 	[Fact]
-	public void CreditsScrollUpStopWhileHeldLoopAtTheEndAndGoBack()
+	public void CreditsScrollUpStopWhileHeldFollowADragLoopAtTheEndAndGoBack()
 	{
 		Camera cam;
 		CreditsGUI credits;
@@ -112,8 +117,12 @@ public class SettingsTests : GameTest
 		float held = credits.TextObj.position.y;
 		UnityHost.Step(11);
 		Assert.InRange(credits.TextObj.position.y, held - 0.1f, held + 0.1f);
-		UnityHost.Touch(new Touch { position = new Vector2(320f, 480f), phase = TouchPhase.Ended });
-		UnityHost.Step(2);
+		for (int i = 1; i <= 10; i++) UnityHost.Touch(new Touch { position = new Vector2(320f, 480f + 8f * i), phase = TouchPhase.Moved });
+		for (int i = 0; i < 60; i++) UnityHost.Touch(new Touch { position = new Vector2(320f, 560f), phase = TouchPhase.Stationary });
+		UnityHost.Step(70);
+		Assert.InRange(credits.TextObj.position.y, held + 145f, held + 155f);
+		UnityHost.Touch(new Touch { position = new Vector2(320f, 560f), phase = TouchPhase.Ended });
+		UnityHost.Step(30);
 
 		credits.TextObj.position = new Vector3(0f, 9199.9f, 0f);
 		UnityHost.Step(3);

@@ -75,6 +75,7 @@ public class FacebookTests : GameTest
 		Scene.Tap(cam, menu.FBConnectGUI.transform);
 		UnityHost.Step(3);
 		Assert.Equal(2, menu.FBFriendsGUI.GetComponentsInChildren<FBFriendItem>().Length);
+		Assert.Equal(200, GameController.Instance.GPlayData.GetNumberOfCoins());
 	}
 
 	[Fact]
@@ -100,7 +101,7 @@ public class FacebookTests : GameTest
 public class AnalyticsVideoAndMeshTests : GameTest
 {
 	[Fact]
-	public void TheExampleButtonReportsWhenTapped()
+	public void TheExampleButtonWarnsOffTheDeviceAndReportsOnIt()
 	{
 		UnityHost.SetPlatform(RuntimePlatform.Android);
 		using (UnityHost.Scene()) new GameObject("Flurry").AddComponent<FlurryIOSUseexample>();
@@ -112,6 +113,12 @@ public class AnalyticsVideoAndMeshTests : GameTest
 		UnityHost.Step(2);
 		System.Console.SetOut(console);
 		Assert.Contains("events will be reported only from device", log.ToString());
+		Assert.DoesNotContain("Report Events", FlurryAgent.Instance.LoggedEvents);
+
+		UnityHost.SetPlatform(RuntimePlatform.IPhonePlayer);
+		UnityHost.Tap(320f, 480f);
+		UnityHost.Step(2);
+		Assert.Contains("Report Events", FlurryAgent.Instance.LoggedEvents);
 	}
 
 	[Fact]
