@@ -46,6 +46,8 @@ public class CablesAndRecharge : ContinueObjControl {
 		Timer.UnPause();
 		//	Take bananas
 		BananaCount.Instance.RestBananas(intPrice);
+		//	Resume the recording paused for the offer
+		Everyplay.SharedInstance.ResumeRecording();
 		//	Destroy object
 		Destroy(gameObject);
 	}

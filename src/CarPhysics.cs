@@ -271,9 +271,8 @@ public class CarPhysics : MonoBehaviour
 		Debug.Log("SPEED IS NOW = "+currentMaxSpeed);
 		while(true)
 		{
-			// Runs at most once per cycle step: without this wait, a living car would go straight
-			// on to the long wait below anyway.
-			if (!FlatMorphCar.Instance.IsInState(CarStateType.dead) || PauseMenu.isGamePaused())
+			// The cycle holds while the car is dead or the game is paused.
+			while (FlatMorphCar.Instance.IsInState(CarStateType.dead) || PauseMenu.isGamePaused())
 				yield return new WaitForEndOfFrame();
 			
 			// Each step waits SpeedMinutesTimeToIncrease minutes of scaled time, then raises the
@@ -290,11 +289,10 @@ public class CarPhysics : MonoBehaviour
 			// stop a faster car.
 			props.RestFactorWhenCrash += props.RestFactorWhenCrash * props.SpeedPercentIncrease;
 			
-			TargetSpeed = currentMaxSpeed;
+			TargetSpeed = Mathf.Min(currentMaxSpeed, props.SpeedTopLimit);
 			
 			// The loop ends at the first step that reaches or passes SpeedTopLimit, and that step
-			// clamps the cap to the limit. TargetSpeed was already set above, so it can stay above
-			// the limit.
+			// clamps the cap to the limit; TargetSpeed above never passes it.
 			if(currentMaxSpeed >= props.SpeedTopLimit)
 			{
 				currentMaxSpeed = props.SpeedTopLimit;

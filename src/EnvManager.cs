@@ -210,16 +210,16 @@ public class EnvManager : MonoBehaviour {
 					else
 					{
 						do{
-						// Random.Range with integers excludes the upper bound, so the last group
-						// index is never chosen.
-						newEnvGroup = Random.Range(m_SubwayCut, GroupsOfEnv.Length - 1);
+						// Random.Range with integers excludes the upper bound, so the length lets
+						// every subway group be chosen.
+						newEnvGroup = Random.Range(m_SubwayCut, GroupsOfEnv.Length);
 						}while(newEnvGroup == mCurrentEGroupIdx);
 					}
 					
 					UpdateGroupIdx(newEnvGroup);
 				}
 				else{
-					UpdateGroupIdx(Random.Range(m_SubwayCut, GroupsOfEnv.Length - 1));
+					UpdateGroupIdx(Random.Range(m_SubwayCut, GroupsOfEnv.Length));
 				}
 			}
 		}

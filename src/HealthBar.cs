@@ -36,8 +36,9 @@ public class HealthBar : MonoBehaviour {
             myTransform.localScale = new Vector3(MaxWidth, myTransform.localScale.y, myTransform.localScale.z);
 			myTransform.localPosition = new Vector3(MaxXPos, myTransform.localPosition.y, myTransform.localPosition.z);
 
-			// When a run is being restored, the bar starts full and then the saved damage is
-			// applied to it.
+			// When a run is being restored, the bar starts full with no hits and then the saved
+			// damage is applied to it.
+			mNHits = 0;
 			ApplyDamage(GameController.Instance.mInGameData.mHP);
             healthPoints = maxPoints - GameController.Instance.mInGameData.mHP;
         }

@@ -214,7 +214,7 @@ public class LevelLoader : MonoBehaviour
                 {
                     while (!EnvironmentAdmin.IsGroupReady()) { yield return new WaitForSeconds(0.1f); }
                 }
-                m_EnvInstances[1] = EnvironmentAdmin.InstantiateEnvironment(ERotType.center, m_EnvInstances[0].transform,false);
+                m_EnvInstances[1] = EnvironmentAdmin.InstantiateEnvironment(ERotType.center, m_EnvInstances[0].transform,ChangedGroup);
                 m_EnvInstances[2] = null;
                 m_EnvInstances[3] = null;
                 // Back to straight two-slot mode; branch slots are cleared.

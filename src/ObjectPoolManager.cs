@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Keeps the instances made from each prefab: CreatePooled reuses an inactive one (sending it Start again) or instantiates a new one,
-/// DestroyPooled deactivates it for reuse, SendPoolToTrash hands a prefab's instances to the trash, which
+/// DestroyPooled deactivates it and keeps it under the pool for reuse, SendPoolToTrash hands a prefab's instances to the trash, which
 /// empties them over time.
 /// </summary>
 public class ObjectPoolManager : MonoBehaviour {
@@ -38,6 +38,7 @@ public class ObjectPoolManager : MonoBehaviour {
 		
 		foreach (GameObject obj in pool){
 			if (!obj.activeSelf){
+				obj.transform.parent = null;
 				obj.transform.position = position;
 				obj.transform.rotation = rotation;
 				obj.SetActiveRecursively(true);
@@ -55,6 +56,7 @@ public class ObjectPoolManager : MonoBehaviour {
 	public static void DestroyPooled(GameObject obj){
 		if (obj != null){
 			obj.SetActive(false);
+			obj.transform.parent = Instance.transform;
 		}
 	}
 	

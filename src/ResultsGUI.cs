@@ -300,7 +300,7 @@ public class ResultsGUI : MonoBehaviour {
 	IEnumerator AnimateTotalScore() {
 		
 		int targetBananas = BananaCount.GetBananas();
-		float targetKMS = KMSCounter.Instance!=null ? KMSCounter.GetKMS() : 0;
+		float targetKMS = KMSCounter.GetKMS();
 		// Percentages are whole numbers, hence the 0.01 factor; e.g. 50% of 200 bananas plus 10%
 		// of 3000 kms gives 100 + 300 = 400.
 		int targetTotalScore =  Mathf.FloorToInt(0.01f * (ScoreDefs.bananasPercent*targetBananas + ScoreDefs.kmsPercent*targetKMS));
@@ -322,16 +322,15 @@ public class ResultsGUI : MonoBehaviour {
 		while(totalScore<targetTotalScore  && animScoreType == ScoreType.totalscore) {
 			totalScore +=totalScoreSpeed;
 			count += totalScoreSpeed;
-			// Uses == rather than >=, so when the step does not divide scoreForIncrementingBanana
-			// evenly the bonus is never hit.
-			if (count == ScoreDefs.scoreForIncrementingBanana)
+			// A bonus for every scoreForIncrementingBanana points, whatever the step.
+			if (count >= ScoreDefs.scoreForIncrementingBanana)
 			{
 				
 				// Bonus bananas change only the display; GiveBananasAndCountRun pays from
 				// BananaCount.GetBananas().
 				targetBananas +=	ScoreDefs.bananaIncrementForExtraScore;
 				StartCoroutine(AnimateExtraBananas(targetBananas));
-				count = 0;
+				count -= ScoreDefs.scoreForIncrementingBanana;
 			}
 			
 			yield return new WaitForEndOfFrame();

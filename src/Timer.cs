@@ -67,8 +67,8 @@ public class Timer : MonoBehaviour {
         // While paused, the loop checks once per frame and does not count.
         while(PauseMenu.isGamePaused() || pause)
 					yield return new WaitForEndOfFrame();
-			// Seconds reach 60 before they wrap over into a minute.
-			if(seg==60){
+			// Seconds wrap from 59 over into the next minute.
+			if(seg==59){
 					seg=0;
 					min+=1f;
 			}else

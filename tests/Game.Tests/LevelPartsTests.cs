@@ -35,6 +35,7 @@ public class LevelPartsTests : GameTest
 		Assert.Equal((int)saved.mKms, KMSCounter.GetKMS());
 		run.Start();
 		Assert.Equal(2, run.car.GetHealthPoints());
+		Assert.Equal(1, HealthBar.GetNHits());
 		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 15f));
 		UnityHost.Step(5);
 		Assert.True(first.activeSelf);

@@ -30,18 +30,21 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void ACornerBuildsBothBranchesAndTheTurnKeepsTheChosenOne()
+	public void ACornerBuildsBothBranchesTheTurnKeepsTheChosenOneAndANewGroupStartsWithItsFirstPiece()
 	{
 		GameController.Instance.GPlayData.SetToShownTutorial();
-		Run.Piece(EnvGroupType.streets, 1, false, 1, 2);
-		Run.Piece(EnvGroupType.streets, 2, true, 1, 2);
+		// The corner has one sector, so once it is used the branches and the pieces after them are straight.
+		Run.Piece(EnvGroupType.streets, 1, false, Enumerable.Repeat(1, 10).ToArray());
+		Run.Piece(EnvGroupType.streets, 2, true, 2);
+		for (int i = 1; i <= 5; i++) Run.Piece(EnvGroupType.trollie, i, false, 1);
 		Run.Sector(1, ObsDescType.BnLine1D, 40f);
 		Run.Sector(2, ObsDescType.BnLine1D, 60f);
 		Run.Descriptor(ObsDescType.BnLine1D, (InteractiveObjType.Banana, new Vector3(4.2f, 1f, 0f)));
 		Run.Objects();
-		Run run = Run.Place((EnvGroupType.streets, 2));
+		Run run = Run.Place((EnvGroupType.streets, 2), (EnvGroupType.trollie, 5));
 		run.Start();
 		Assert.True(UnityHost.StepUntil(() => run.car.controller.IsControlType(ControlType.OnTurn)));
+		run.level.MilleageForGroupChange = 0;
 		GameObject corner = Pieces(run).Last(p => p.transform.position.z < run.car.transform.position.z);
 		Vector3 anchor = corner.transform.position + new Vector3(0f, 0f, 100f);
 		GameObject left = Pieces(run).Single(p => p.transform.position == anchor + new Vector3(-50f, 0f, 0f));
@@ -58,9 +61,10 @@ public class LevelTests : GameTest
 		Assert.Same(run.level.transform, left.transform.parent);
 		Assert.Null(right.transform.parent);
 		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 15f));
-		UnityHost.StepSeconds(0.5f);
+		Assert.True(UnityHost.StepUntil(() => Pieces(run).Length == 2));
 		Assert.Equal(new[] { 0f, 100f }, Pieces(run).Select(p => p.transform.position.z));
 		Assert.Same(left, Pieces(run)[0]);
+		Assert.Equal("trollie_1", Names(run)[1]);
 	}
 
 	static string[] Names(Run run)
@@ -120,6 +124,29 @@ public class LevelTests : GameTest
 		UnityHost.StepSeconds(1f);
 		Assert.Equal(0, run.level.EnvironmentAdmin.GetEGroupIdx());
 		Assert.Equal("streets_1", Names(run).Last());
+	}
+
+	[Fact]
+	public void EverySubwayGroupCanBeChosenOnTheWayInAndInside()
+	{
+		foreach (EnvGroupType type in new[] { EnvGroupType.subways, EnvGroupType.trollie, EnvGroupType.country }) Run.Piece(type, 1, false, 1);
+		GameController.Instance.GPlayData.SetToShownTutorial();
+		Run.Streets();
+		EnvManager env = Run.Place((EnvGroupType.streets, 2), (EnvGroupType.subways, 1), (EnvGroupType.trollie, 1), (EnvGroupType.country, 1)).level.EnvironmentAdmin;
+		UnityHost.Step(2);
+		Random.seed = 1;
+		var entered = new System.Collections.Generic.HashSet<int>();
+		var inside = new System.Collections.Generic.HashSet<int>();
+		for (int i = 0; i < 20; i++)
+		{
+			env.ChangeEGroup(true);
+			entered.Add(env.GetEGroupIdx());
+			env.ChangeEGroup(true);
+			inside.Add(env.GetEGroupIdx());
+			env.ChangeEGroup(false);
+		}
+		Assert.Equal(new[] { 1, 2, 3 }, entered.OrderBy(i => i));
+		Assert.Equal(new[] { 1, 2, 3 }, inside.OrderBy(i => i));
 	}
 
 	[Fact]

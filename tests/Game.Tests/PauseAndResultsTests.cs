@@ -147,6 +147,7 @@ public class ContinueTests : GameTest
 		Assert.True(GameController.Instance.GPlayData.PlayerHasCables());
 		Assert.Equal(3, GameController.Instance.GPlayData.GetNumberOfCharges());
 		Assert.Equal(1, BananaCount.GetBananas());
+		Assert.True(Everyplay.SharedInstance.recording && !Everyplay.SharedInstance.paused);
 		Assert.True(UnityHost.StepUntil(() => run.car.IsInState(CarStateType.normal)));
 	}
 
@@ -221,6 +222,25 @@ public class ResultsTests : GameTest
 		Assert.True(UnityHost.StepUntil(() => Application.loadedLevelName == "menu"));
 		Assert.Equal(2, GameController.Instance.GPlayData.GetNumberOfCoins());
 		Assert.Equal(1, GameController.Instance.GPlayData.GetNRuns());
+	}
+
+	[Fact]
+	public void TheResultsLoadedAfterARunCountItsDistanceAndABonusForEveryHundredPoints()
+	{
+		ResultsGUI results = null;
+		UnityHost.SetScene("results", () =>
+		{
+			results = Screens.Results(out _, false);
+			results.ScoreDefs = new TotalScoreDefs { bananasPercent = 0f, kmsPercent = 0f, kmsInRow = 1, scoreForKmsInRow = 2100, scoreForExtraKms = 0 };
+		});
+		Run run = RunTests.Streets();
+		run.Start();
+		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 60f));
+		GameController.Instance.StartCoroutine(GameController.Instance.LoadLevel(sceneType.results));
+		Assert.True(UnityHost.StepUntil(() => results != null));
+		UnityHost.StepSeconds(8f);
+		Assert.Equal("2100", results.TotalScore.text);
+		Assert.Equal((BananaCount.GetBananas() + 2100).ToString(), results.BananaScore.text);
 	}
 
 	[Fact]

@@ -62,6 +62,36 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void OnAClearRailTheClockWrapsAtTheMinuteAndTheSpeedStopsAtTheTopLimit()
+	{
+		Run run = Streets();
+		run.car.physics.props.SpeedMinutesTimeToIncrease = 0.01f;
+		run.car.physics.props.SpeedTopLimit = 45f;
+		run.Start();
+		Run.Swipe(200f, 0f);
+		Assert.True(UnityHost.StepUntil(() => Timer.GetSeg() == 59f));
+		var shown = new List<string>();
+		while (Timer.GetSeg() != 1f) { UnityHost.Step(); if (!shown.Contains(Timer.GetFormattedTime())) shown.Add(Timer.GetFormattedTime()); }
+		Assert.Equal(new[] { "0   58", "0   59", "1   00" }, shown);
+		Assert.Equal(45f, run.car.physics.GetMaxTargetSpeed());
+		Assert.InRange(run.car.rigidbody.velocity.z, 44f, 45.01f);
+	}
+
+	[Fact]
+	public void TheSpeedCycleHoldsWhileTheCarIsDead()
+	{
+		Run.Offers();
+		Run run = Streets();
+		run.car.physics.props.SpeedMinutesTimeToIncrease = 0.01f;
+		run.Start();
+		run.car.ApplyDamage(3);
+		float speed = run.car.physics.GetMaxTargetSpeed();
+		UnityHost.StepSeconds(3f);
+		Assert.True(run.car.IsInState(CarStateType.dead));
+		Assert.InRange(run.car.physics.GetMaxTargetSpeed(), speed, speed * 1.21f);
+	}
+
+	[Fact]
 	public void SwipesChangeRailsWithinTheRoadAndMorphForTheirLevelsHoldTime()
 	{
 		GameController.Instance.GPlayData.AddLevelForMorph(MorphStateType.morphUp);
@@ -154,14 +184,16 @@ public class RunTests : GameTest
 	{
 		Run run = WithStock(PowerUpType.TurboBumper);
 		run.TapHud("Turbo");
-		Assert.NotNull(run.car.animations.carParts.BumperHolder.Find("Bumper(Clone)"));
+		Transform bumper = run.car.animations.carParts.BumperHolder.Find("Bumper(Clone)");
+		Assert.NotNull(bumper);
 		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 90f));
 		Assert.True(run.car.rigidbody.velocity.z > 45f);
 		Assert.Equal(4, BananaCount.GetBananas());
 		Assert.Equal(3, run.car.GetHealthPoints());
 		UnityHost.StepSeconds(3.5f);
 		Assert.Equal(PowerUpType.None, run.car.powerUps.GetPowerUpState());
-		Assert.False(run.car.animations.carParts.BumperHolder.Find("Bumper(Clone)").gameObject.activeSelf);
+		Assert.False(bumper.gameObject.activeSelf);
+		Assert.Same(ObjectPoolManager.Instance.transform, bumper.parent);
 	}
 
 	[Fact]
