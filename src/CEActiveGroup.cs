@@ -120,15 +120,19 @@ public class CEActiveGroup {
 				
 			ESpecification e = m_LoadedPrefabs[i].GetComponent<ESpecification>();
 			
-			m_BagOfActiveEnv.Add(i, new List<int>());
+			// Set, not added: a piece placed meanwhile can use the refilled pairs up and start
+			// another refill.
+			m_BagOfActiveEnv[i] = new List<int>();
 			
 			foreach(int j in e.sectorsAssociated){
 				m_BagOfActiveEnv[i].Add(j);
 			}
 			
+			// The ids follow the bag as it refills, so a piece placed before the refill ends picks
+			// among the envs already back.
+			m_ids = new List<int>(m_BagOfActiveEnv.Keys);
+			
 			yield return new WaitForSeconds(0.2f);
 		}
-		
-		m_ids = new List<int>(m_BagOfActiveEnv.Keys);
 	}
 }

@@ -2,6 +2,9 @@ using UnityEngine;
 
 public class CEINormal : CEInstantiatorBase {
 	
+	// One generator for every pick: new ones made within the same clock tick share a seed.
+	static System.Random Rand = new System.Random();
+	
 	public override GameObject InstantiateNextEnvironment(ERotType srtype, Transform relativeEnvironment, ref CEActiveGroup Group, bool isNewGroup){
 		
 		if(Group.m_BagOfActiveEnv.Count == 0) return null;
@@ -16,8 +19,6 @@ public class CEINormal : CEInstantiatorBase {
 			instance_sector = Group.m_BagOfActiveEnv[instance_env][0];
 		}
 		else{
-			System.Random Rand = new System.Random();
-			
 			// Picks an env at random from those that still have unused sectors, then a sector
 			// within that env.
 			instance_env = Group.m_ids[Rand.Next(Group.m_ids.Count)];

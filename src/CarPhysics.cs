@@ -159,9 +159,9 @@ public class CarPhysics : MonoBehaviour
 					{
 						transform.position = new Vector3(transform.position.x, isOnSubway ? -9.9f : 0.65f, transform.position.z);
 						
-						isOnGround = true;
-						if (!FlatMorphCar.Instance.IsInState(CarStateType.landing))
+						if (!isOnGround && !FlatMorphCar.Instance.IsInState(CarStateType.landing))
 							FlatMorphCar.Instance.animations.Play(animType.hit_ground);
+						isOnGround = true;
 					}
 					else
 						isOnGround = false;

@@ -10,6 +10,7 @@ public class CarPowerUps : MonoBehaviour {
 	private PowerUpType CurrPUpState;
 	
 	private int mMultiplierFactor=2;
+	private GameObject BumperPower;
 	
 	// Configure the level of the powerups that are in use
 	public void ConfigurePowerUpsLevels(){
@@ -49,6 +50,8 @@ public class CarPowerUps : MonoBehaviour {
 		case PowerUpType.TurboBumper:
 			FlatMorphCar.Instance.cam.ChangeToFollow(CamFollowType.Normal,10f,false);
 			FlatMorphCar.Instance.physics.DeactivateTurboVelocity();
+			ObjectPoolManager.DestroyPooled(BumperPower);
+			BananaCount.Instance.ResetFactorAndHideMultiplier();
 			break;
 		case PowerUpType.Magnet:
 			FlatMorphCar.Instance.animations.carParts.HornMagnet.gameObject.SetActiveRecursively(false);
@@ -57,9 +60,14 @@ public class CarPowerUps : MonoBehaviour {
 			// Layer 10 is the car's normal collision layer; the ghost and hit-recovery code move
 			// it to 8 and back.
 			FlatMorphCar.Instance.physics.cColliders.CarBoxCollider.gameObject.layer=10;
+			foreach(SkinnedMeshRenderer s in FlatMorphCar.Instance.animations.carParts.RenderingObjects)
+				s.material=PUpsGUIPrefabs.NormalAndGhostMats[0];
 			break;
 		case PowerUpType.Horn:
 			FlatMorphCar.Instance.animations.carParts.HornMagnet.gameObject.SetActiveRecursively(false);
+			break;
+		case PowerUpType.AvoidObs:
+			BananaCount.Instance.ResetFactorAndHideMultiplier();
 			break;
 		default:
 			break;
@@ -132,7 +140,7 @@ public class CarPowerUps : MonoBehaviour {
 		CurrPUpState=PowerUpType.TurboBumper;
 		FlatMorphCar.Instance.cam.ChangeToFollow(CamFollowType.Far,3.0f,false);
 		
-		GameObject BumperPower=ObjectPoolManager.CreatePooled(PUpsGUIPrefabs.BumperObj,Vector3.zero,Quaternion.identity) as GameObject;
+		BumperPower=ObjectPoolManager.CreatePooled(PUpsGUIPrefabs.BumperObj,Vector3.zero,Quaternion.identity) as GameObject;
 		BumperPower.transform.parent=FlatMorphCar.Instance.animations.carParts.BumperHolder;
 		BumperPower.transform.localPosition=Vector3.zero;
 		BumperPower.transform.localRotation=Quaternion.identity;

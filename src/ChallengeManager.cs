@@ -68,8 +68,8 @@ public class ChallengeManager {
 	
         DateTime Now = DateTime.Now;
         int LastDatePlayed = GetLastDatePlayed( );
-        //if the last day played is before the day now, load a new task
-        if( LastDatePlayed <  Now.DayOfYear ){
+        //if the last day played is not the day now, load a new task (the day of the year starts again each year)
+        if( LastDatePlayed != Now.DayOfYear ){
             int ncomps = 0;
             int nextChallenge =  GetCurrentChallengeID();
             bool found = false;

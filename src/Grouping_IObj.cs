@@ -14,7 +14,7 @@ public class Grouping_IObj : MonoBehaviour {
 		int total = transform.parent.childCount;
 		for(int i = total - 1; i >= 0; i--){	
 			Transform children = transform.parent.GetChild(i);
-			if(children.GetInstanceID() != GetInstanceID())
+			if(children.GetInstanceID() != transform.GetInstanceID())
 				children.parent = transform;
 		}
 	}

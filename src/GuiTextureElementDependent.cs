@@ -26,9 +26,9 @@ public class GuiTextureElementDependent : GuiTextureElement {
 		}
 		
 		if( verticalMirror )
-			newGuiTextureInset.x = - newGuiTextureInset.width;
+			newGuiTextureInset.x += - newGuiTextureInset.width;
 		if( HorizontalMirror )
-			newGuiTextureInset.y = - newGuiTextureInset.height;
+			newGuiTextureInset.y += - newGuiTextureInset.height;
 	
 
 		//KEY

@@ -61,7 +61,7 @@ public class HealthBar : MonoBehaviour {
             myTransform.localPosition = new Vector3(MaxXPos, myTransform.localPosition.y, myTransform.localPosition.z);
         } else if (myTransform.localScale.x < 0) {
             myTransform.localScale = new Vector3(0, myTransform.localScale.y, myTransform.localScale.z);
-            myTransform.localPosition = new Vector3(MaxXPos * 0.5f, myTransform.localPosition.y, myTransform.localPosition.z);
+            myTransform.localPosition = new Vector3(MaxXPos - MaxWidth * 0.5f, myTransform.localPosition.y, myTransform.localPosition.z);
         } else 
             myTransform.localPosition += Vector3.right * amount * 0.5f;
         
@@ -82,11 +82,16 @@ public class HealthBar : MonoBehaviour {
     public static void ApplyDamage(int nHits) {
         RestHealthPoints(DamageRate * nHits);
 		mNHits += nHits;
+        healthPoints = Mathf.Max(healthPoints - nHits, 0);
     }
 
     public static void GainHealth() {
         AddHealthPoints(DamageRate);
-
+        // A regained point takes back one hit, so a saved run restores the health the car has.
+        if (mNHits > 0) {
+            mNHits--;
+            healthPoints++;
+        }
     }
 
     public static void Re_set() {

@@ -22,6 +22,7 @@ public class HookReward : MonoBehaviour {
 		if( goOff ) {
 			Camera.main.SendMessage("ActivateMainMenuControls");
 			Destroy( gameObject );
+			return;
 		}
 
 		int NDaysPlayedInRow = GameController.Instance.GPlayData.GetNDaysPlayedInRow();

@@ -17,6 +17,7 @@ public class KMSCounter : MonoBehaviour {
         // Only one counter is kept: a second instance destroys its own object.
         if( Instance != null && Instance.GetInstanceID() != GetInstanceID() ) {
 			Destroy(gameObject);
+			return;
 		}
 
         Instance = this;

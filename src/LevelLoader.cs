@@ -36,9 +36,10 @@ public class LevelLoader : MonoBehaviour
         // create the instance
         if( Instance != null && Instance.GetInstanceID() != GetInstanceID() )
         {
-            // Destroy runs at end of frame, so this duplicate still falls through and replaces
-            // Instance below.
+            // Destroy runs at end of frame, so this duplicate returns here and leaves Instance
+            // as it is.
             Destroy( this.gameObject );
+            return;
         }
 
         Instance = this;
@@ -357,6 +358,8 @@ public class LevelLoader : MonoBehaviour
             yield return new WaitForSeconds(dTime);
             t += tStep;
         }
+        // The steps may stop short of 1, so the destination is set once the loop ends.
+        foreach (Material M in CurvedMaterials) M.SetVector("_QOffset", DestintyOffset);
     }
 
 

@@ -98,14 +98,16 @@ public class ObstacleManager : MonoBehaviour
 
     /// <summary>
     /// Expects the layout built above: sector, then holders, then pooled objects. Only those
-    /// objects go back to the pool; the rest is destroyed.
+    /// objects go back to the pool; the rest is destroyed. Each holder is walked backwards,
+    /// because the pool takes its objects out of it.
     /// </summary>
     public void RecycleSector(Transform T)
     {
         foreach (Transform ObjectDesc in T)
         {
-            foreach(Transform obj in ObjectDesc)
+            for (int i = ObjectDesc.childCount - 1; i >= 0; i--)
             {
+                Transform obj = ObjectDesc.GetChild(i);
                 if(obj != null) 
                 {
                     ObjectPoolManager.DestroyPooled(obj.gameObject);

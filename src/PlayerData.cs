@@ -279,12 +279,12 @@ public class GameplayData {
      * */
     public bool UpdateNDaysPlayedInRow() {
         int LastDayPlayed = GetLastDayPlayed();
-        // Day of year wraps at new year: playing Dec 31 (365) then Jan 1 (1) breaks the streak.
+        // Yesterday is taken from the date, so Dec 31 (365) then Jan 1 (1) keeps the streak.
         int Now = DateTime.Now.DayOfYear;
         // Returns false on a second call the same day so the streak counts at most once a day.
         if( LastDayPlayed == Now ) return false;
 
-        if(LastDayPlayed + 1 == Now ) {
+        if(LastDayPlayed == DateTime.Now.AddDays(-1).DayOfYear ) {
             SetLastDayPlayed(Now);
             int NDaysPlayed = GetNDaysPlayedInRow();
             PlayerPrefs.SetInt(ndaysplayedKey, NDaysPlayed + 1);

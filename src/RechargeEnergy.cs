@@ -23,7 +23,7 @@ public class RechargeEnergy : ContinueObjControl {
     public override void ProcessGUITouch(Vector2 userPos)
     {
         RaycastHit hit;
-        // Taps anywhere except Pay shorten the countdown; only layer 15 is hit.
+        // Only layer 15 is hit: Pay recharges, and a tap on no layer-15 collider shortens the countdown.
         if (Physics.Raycast(cam2D.ScreenPointToRay(userPos.ToV3()), out hit, 100f, 1 << 15))
         {
             if (hit.transform.name == "Pay")

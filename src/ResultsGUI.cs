@@ -30,6 +30,9 @@ public class ResultsGUI : MonoBehaviour {
         ApplifierImpactMobile.setCampaignsAvailableDelegate(ApplifierImpactCampaignsAvailable);
         ApplifierImpactMobile.setVideoCompletedDelegate(ApplifierImpactVideoCompleted);
 	}
+	void OnDestroy() {
+		Everyplay.SharedInstance.UploadDidComplete -= UploadDidCompleteDelegate;
+	}
 	private int conta=0;
 	void Start () {
 		conta = 0;

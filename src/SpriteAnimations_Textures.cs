@@ -52,9 +52,10 @@ public class SpriteAnimations_Textures : MonoBehaviour
 		 // While paused the car is held on frame 0, and the material is set only once on entering
 		 // the pause.
 		 if(pauseIdle){
-			 if(!frame0)
+			 // frame0 has already flipped, so it is true when frame 1 is the one shown.
+			 if(frame0)
 			 {
-				 frame0 = true;
+				 frame0 = false;
 				 renderer.material=Frames[0];
 			 }
 				 

@@ -163,6 +163,7 @@ namespace Welderex{
 			// it.
 			int saveUniqueActionID = Core.currentCallbackID;
 			Core.currentCallbackID++;
+			Core.keptCallbacks[saveUniqueActionID] = action;
 			Core.setActionCallback(action,saveUniqueActionID);
 			javaUnityWelderexMission.CallStatic("WelderexMissionSaveWithBlock",innerMissionJavaObject,saveUniqueActionID);
 		}
@@ -189,6 +190,7 @@ namespace Welderex{
 			}
 			int deleteUniqueActionID = Core.currentCallbackID;
 			Core.currentCallbackID++;
+			Core.keptCallbacks[deleteUniqueActionID] = action;
 			Core.setActionCallback(action,deleteUniqueActionID);
 			javaUnityWelderexMission.CallStatic("WelderexMissionDeleteWithBlock",innerMissionJavaObject,deleteUniqueActionID);
 		}
@@ -199,6 +201,7 @@ namespace Welderex{
 			}
 			int uploadFileUniqueActionID = Core.currentCallbackID;
 			Core.currentCallbackID++;
+			Core.keptCallbacks[uploadFileUniqueActionID] = action;
 			Core.setActionCallback(action,uploadFileUniqueActionID);
 			// data must not be null; its length is passed next to the bytes.
 			javaUnityWelderexMission.CallStatic ("WelderexMissionUploadFile",innerMissionJavaObject, (int)field, field.ToString () ,data,data.Length,(int)fileType,extension,uploadFileUniqueActionID);
@@ -212,6 +215,7 @@ namespace Welderex{
 			Core.currentCallbackID++;
 			// Lookups register through the native setter instead of Core.setActionCallback, so the
 			// callback must match GetMissionFinished.
+			Core.keptCallbacks[getByIdUniqueID] = callback;
 			setGetObjectFinished(callback,getByIdUniqueID);
 			javaUnityWelderexMission.CallStatic("WelderexMissionGetById",id,(int)queryKind,getByIdUniqueID);
 		}
@@ -222,6 +226,7 @@ namespace Welderex{
 			}
 			int getArrayWithQueryUniqueID = Core.currentCallbackID;
 			Core.currentCallbackID++;
+			Core.keptCallbacks[getArrayWithQueryUniqueID] = callback;
 			setGetObjectArrayFinished(callback,getArrayWithQueryUniqueID);
 			javaUnityWelderexMission.CallStatic("WelderexMissionGetArrayWithQuery",query.innerQueryJavaObject,(int)queryKind,getArrayWithQueryUniqueID);
 		}
@@ -232,6 +237,7 @@ namespace Welderex{
 			}
 			int getLocalArrayWithRawSqlQueryUniqueActionID = Core.currentCallbackID;
 			Core.currentCallbackID++;
+			Core.keptCallbacks[getLocalArrayWithRawSqlQueryUniqueActionID] = callback;
 			setGetObjectArrayFinished(callback,getLocalArrayWithRawSqlQueryUniqueActionID);
 			javaUnityWelderexMission.CallStatic("WelderexMissionGetLocalArrayWithRawSqlQuery",rawQuery,getLocalArrayWithRawSqlQueryUniqueActionID);
 		}

@@ -15,6 +15,11 @@ namespace Welderex
 		[DllImport("Welderex")]
 		private static extern void setGetObjectArrayFinished(GetTrialPayActionArrayFinishedInner callback, int uniqueActionID);
 		private static GetTrialPayActionArrayFinished kCallback;
+		/// <summary>
+		/// The handler native code calls, kept here so the collector never frees it while native
+		/// code holds it.
+		/// </summary>
+		private static readonly GetTrialPayActionArrayFinishedInner kHandleResponse = new GetTrialPayActionArrayFinishedInner (HandleResponse);
 
 		/// <summary>
 		/// This static Java class is shared by all instances and created on first use; every
@@ -60,12 +65,13 @@ namespace Welderex
 				trialPayActionArray = GetTrialPayActionArray(trialPayActionArrayPtr);
 			}
 			
-			if (kCallback != null) {
-				kCallback(success, error, trialPayActionArray);
-			}
-			// The callback is cleared after one call, so each request reports once and a late
-			// second response reaches no one.
+			// The callback is cleared before it is called, so each request reports once, a late
+			// second response reaches no one, and a request made from the callback keeps its own.
+			GetTrialPayActionArrayFinished callback = kCallback;
 			kCallback = null;
+			if (callback != null) {
+				callback(success, error, trialPayActionArray);
+			}
 		}
 
 		/// <summary>
@@ -138,7 +144,7 @@ namespace Welderex
 		public static void GetTrialPayActions(GetTrialPayActionArrayFinished callback)
 		{
 			if (javaUnityWelderexTrialPayAction == null) {
-				javaUnityWelderexTrialPayAction = new AndroidJavaClass ("com.welderexunity.Unity.WelderexTPAction");
+				javaUnityWelderexTrialPayAction = new AndroidJavaClass ("com.welderexunity.Unity.WelderexTrialPayAction");
 			}
 			// kCallback is one shared slot, so a new request made before the previous one answers
 			// replaces the earlier callback.
@@ -147,7 +153,7 @@ namespace Welderex
 			// registration and to the Java call, so the response can be matched to this request.
 			int callbackID = Core.currentCallbackID;
 			Core.currentCallbackID = Core.currentCallbackID + 1;
-			setGetObjectArrayFinished (new GetTrialPayActionArrayFinishedInner (HandleResponse), callbackID);
+			setGetObjectArrayFinished (kHandleResponse, callbackID);
 			javaUnityWelderexTrialPayAction.CallStatic ("WelderexGetTPAction", callbackID);
 		}
 	}

@@ -177,6 +177,7 @@ namespace Welderex
 			// so the result has a handler waiting for it.
 			var id = Core.currentCallbackID;
 			Core.currentCallbackID++;
+			Core.keptCallbacks [id] = action;
 			Core.setActionCallback (action, id);
 			javaUnityWelderexAchievement.CallStatic ("WelderexAchievementSaveWithBlock", innerAchievementJavaObject, id);
 		}
@@ -206,6 +207,7 @@ namespace Welderex
 			}
 			var id = Core.currentCallbackID;
 			Core.currentCallbackID++;
+			Core.keptCallbacks [id] = action;
 			Core.setActionCallback (action, id);
 			javaUnityWelderexAchievement.CallStatic ("WelderexAchievementDeleteWithBlock", innerAchievementJavaObject, id);
 		}
@@ -217,6 +219,7 @@ namespace Welderex
 			}
 			var id = Core.currentCallbackID;
 			Core.currentCallbackID++;
+			Core.keptCallbacks [id] = action;
 			Core.setActionCallback (action, id);
 			// data must not be null. By the time data.Length is read, the callback is already
 			// registered and the ID already used.
@@ -234,6 +237,7 @@ namespace Welderex
 			Core.currentCallbackID++;
 			// The delegate goes to native code under cbId, which is taken before the Java request
 			// starts.
+			Core.keptCallbacks [cbId] = callback;
 			Achievement.setGetObjectFinished (callback, cbId);
 			javaUnityWelderexAchievement.CallStatic ("WelderexAchievementGetById", id, (int)queryKind, cbId);
 		}
@@ -245,6 +249,7 @@ namespace Welderex
 			}
 			var cbId = Core.currentCallbackID;
 			Core.currentCallbackID++;
+			Core.keptCallbacks [cbId] = callback;
 			Achievement.setGetObjectArrayFinished (callback, cbId);
 			javaUnityWelderexAchievement.CallStatic ("WelderexAchievementGetArrayWithQuery", query.innerQueryJavaObject, (int)queryKind, cbId);
 		}
@@ -256,6 +261,7 @@ namespace Welderex
 			}
 			var cbId = Core.currentCallbackID;
 			Core.currentCallbackID++;
+			Core.keptCallbacks [cbId] = callback;
 			Achievement.setGetObjectArrayFinished (callback, cbId);
 			javaUnityWelderexAchievement.CallStatic ("WelderexAchievementGetLocalArrayWithRawSqlQuery", rawQuery, cbId);
 		}
@@ -400,6 +406,12 @@ namespace Welderex
 
 		[DllImport("Welderex")]
 		static public extern void setActionCallback( Action callback, int uniqueActionID );
+
+		/// <summary>
+		/// The callbacks handed to native code, under their request's id. Native code holds only a
+		/// pointer, so without this the collector could free a callback before its answer comes.
+		/// </summary>
+		public static Dictionary<int, Delegate> keptCallbacks = new Dictionary<int, Delegate> ();
 
 		public static int currentCallbackID = 1;
 		//STATIC METHODS

@@ -51,7 +51,8 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentTr) if (t == p) return true; return false; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
+		/// <summary>Walks the children by index as they are at each step, so a child moved away while the walk runs shifts the rest.</summary>
+		public IEnumerator GetEnumerator() { for (int i = 0; i < children.Count; i++) yield return children[i]; }
 
 		public Transform Find(string path)
 		{

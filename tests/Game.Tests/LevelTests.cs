@@ -30,6 +30,16 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void AGroupOfOnePiecePlacesItAgainWhileItsPairsRefill()
+	{
+		GameController.Instance.GPlayData.SetToShownTutorial();
+		Run.Streets(1);
+		Run run = Run.Place((EnvGroupType.streets, 1));
+		UnityHost.Step(2);
+		Assert.Equal(new[] { "streets_1", "streets_1" }, Names(run));
+	}
+
+	[Fact]
 	public void ACornerBuildsBothBranchesTheTurnKeepsTheChosenOneAndANewGroupStartsWithItsFirstPiece()
 	{
 		GameController.Instance.GPlayData.SetToShownTutorial();

@@ -43,7 +43,7 @@ public class MenuTests : GameTest
 	static MenuGUI MenuOnStreakDay(int daysBefore, out Camera cam)
 	{
 		Screens.DailyRewardPrefabs();
-		GameController.Instance.GPlayData.SetLastDayPlayed(System.DateTime.Now.DayOfYear - 1);
+		GameController.Instance.GPlayData.SetLastDayPlayed(System.DateTime.Now.AddDays(-1).DayOfYear);
 		GameController.Instance.GPlayData.SetNDaysPlayedInRow(daysBefore);
 		MenuGUI menu = Screens.Menu(out cam);
 		UnityHost.Step(3);

@@ -279,6 +279,9 @@ public class ResultsTests : GameTest
 	public void ASharedVideoPaysAndCompletesTheVideoChallenge()
 	{
 		PlayerPrefs.SetInt("tm_cchallenge", 3);
+		Screens.Results(out _);
+		Application.LoadLevel("menu");
+		UnityHost.Step(2);
 		int ads = ApplifierImpactMobile.shown;
 		Screens.Results(out Camera cam);
 		UnityHost.Step(2);

@@ -130,6 +130,7 @@ class Run
 	{
 		var run = new Run();
 		GameObject bumper = Prefab("Bumper"), health = Prefab("GainHealthFX"), multiplier = Prefab("MultiplierFX");
+		using (UnityHost.Assets()) health.AddComponent<GUITexture>().gameObject.AddComponent<GainHealth>();
 		Physics.IgnoreLayerCollision(8, 9);
 		using (UnityHost.Scene())
 		{

@@ -206,6 +206,22 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void AnotherPowerUpEndsTheRunningOneAndUndoesItsEffects()
+	{
+		foreach (PowerUpType type in new[] { PowerUpType.AvoidObs, PowerUpType.Ghost, PowerUpType.SlowDown }) GameController.Instance.GPlayData.SetStockForPowerUp(type, 1);
+		Run run = WithStock(PowerUpType.TurboBumper);
+		run.TapHud("Turbo");
+		Transform bumper = run.car.animations.carParts.BumperHolder.Find("Bumper(Clone)");
+		run.TapHud("OAvoid");
+		Assert.False(bumper.gameObject.activeSelf);
+		Assert.Same(ObjectPoolManager.Instance.transform, bumper.parent);
+		run.TapHud("Ghost");
+		Assert.False(BananaCount.Instance.multiplier.gameObject.activeSelf);
+		run.TapHud("SlowTime");
+		Assert.Equal("normal", run.car.animations.carParts.RenderingObjects[0].material.name);
+	}
+
+	[Fact]
 	public void TheMagnetPullsBananasFromAnotherRailAndTheHornPushesObstaclesAway()
 	{
 		GameController.Instance.GPlayData.SetStockForPowerUp(PowerUpType.Horn, 1);
@@ -230,9 +246,13 @@ public class RunTests : GameTest
 		Run run = WithStock(PowerUpType.GainHealth);
 		Assert.True(UnityHost.StepUntil(() => run.car.transform.position.z > 90f));
 		Assert.Equal(2, run.car.GetHealthPoints());
+		Assert.Equal(2, HealthBar.GetHealthPoints());
 		run.TapHud("Life");
 		UnityHost.StepSeconds(0.2f);
 		Assert.Equal(3, run.car.GetHealthPoints());
+		Assert.Equal(3, HealthBar.GetHealthPoints());
+		GameController.Instance.SaveInGameData();
+		Assert.Equal(0, GameController.Instance.mInGameData.mHP);
 	}
 
 	[Theory]
@@ -281,6 +301,27 @@ public class RunTests : GameTest
 		Assert.Same(run.cam.transform, pickup.transform.parent);
 		UnityHost.StepSeconds(1.8f);
 		Assert.False(pickup.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void AGroupingObjectGathersItsNeighboursAndPlaysWhenTheCarDrivesIn()
+	{
+		Run run = Streets();
+		Transform holder, plank;
+		GameObject fence;
+		using (UnityHost.Scene())
+		{
+			holder = new GameObject("Holder").transform;
+			fence = Trigger("Fence", "Untagged", 30f, holder);
+			fence.AddComponent<Animation>().clip = new AnimationClip { name = "Fall", length = 1f };
+			fence.AddComponent<Grouping_IObj>();
+			plank = new GameObject("Plank").transform;
+			plank.parent = holder;
+		}
+		run.Start();
+		Assert.True(UnityHost.StepUntil(() => plank.parent == fence.transform));
+		Assert.Same(holder, fence.transform.parent);
+		Assert.True(fence.animation.isPlaying);
 	}
 
 	[Fact]

@@ -302,7 +302,7 @@ public class AudioAndResolutionTests : GameTest
 		Camera cam;
 		RescaleElement logo;
 		PlaneElement corner;
-		GUITexture panel;
+		GUITexture panel, badge;
 		GUIText label;
 		using (UnityHost.Scene())
 		{
@@ -328,12 +328,21 @@ public class AudioAndResolutionTests : GameTest
 			label.fontSize = 300;
 			var labelElement = label.gameObject.AddComponent<GuiTextElement>();
 			labelElement.DependentGUIElements = new GuiTextureElementDependent[0];
-			panelElement.DependentGUIElements = new GuiTextureElementDependent[] { labelElement };
+			badge = Prefabs.Child<GUITexture>(panel.gameObject, "Badge");
+			badge.pixelInset = new Rect(0f, 0f, 40f, 20f);
+			var badgeElement = badge.gameObject.AddComponent<GuiTextureElementDependent>();
+			badgeElement.verticalMirror = true;
+			badgeElement.OffsetPercent = new Vector2(1f, 0f);
+			badgeElement.DependentGUIElements = new GuiTextureElementDependent[0];
+			panelElement.DependentGUIElements = new GuiTextureElementDependent[] { labelElement, badgeElement };
 		}
 		Assert.Equal(factor, logo.transform.localScale.x, 3);
 		Assert.True((new Vector3(5f * width / height, 5f, 5f) - corner.transform.position).magnitude < 0.001f);
 		Assert.Equal(100f * ratio, corner.transform.localScale.x, 3);
 		Assert.Equal(new Rect(-100f * ratio, -50f * ratio, 200f * ratio, 100f * ratio), panel.pixelInset);
 		Assert.Equal(Mathf.Max(26, Mathf.FloorToInt(200f * ratio / 542f * 300)), label.fontSize);
+		// Mirrored, the badge ends at the panel's right edge.
+		Assert.Equal(60f * ratio, badge.pixelInset.x, 3);
+		Assert.Equal(-50f * ratio, badge.pixelInset.y, 3);
 	}
 }

@@ -31,6 +31,7 @@ public abstract class GameTest : IDisposable
 		Fresh(typeof(GameAudioControl), "SoundON", true);
 		Fresh(typeof(ResolutionHelper), "inner_instance", null);
 		Fresh(typeof(ResolutionManager), "m_hbs", false);
+		Fresh(typeof(Welderex.TrialPayAction), "javaUnityWelderexTrialPayAction", null);
 		UnityHost.SetScene("game", () =>
 		{
 			var kms = new GameObject("KMSCounter").AddComponent<KMSCounter>();

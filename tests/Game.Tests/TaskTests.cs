@@ -82,7 +82,8 @@ public class DailyChallengeTests : GameTest
 		Assert.Equal(200, GameController.Instance.GPlayData.GetNumberOfCoins());
 
 		for (int id = 1; id <= 5; id++) PlayerPrefs.SetInt("tm_ccompleted_" + id, 1);
-		NewDay();
+		// Last played late in the year before: its day of the year is past today's.
+		PlayerPrefs.SetInt("tm_LDatePlayed", System.DateTime.Now.DayOfYear + 1);
 		App.Restart();
 		Assert.Equal("Recorre 3000", Challenge());
 		Assert.False(GameController.Instance.TaskAdmin.IsCompleted(taskType.challenge, 2));
@@ -145,7 +146,7 @@ public class SavedProgressTests : GameTest
 	{
 		GameplayData data = GameController.Instance.GPlayData;
 		int today = System.DateTime.Now.DayOfYear;
-		data.SetLastDayPlayed(today - 1);
+		data.SetLastDayPlayed(System.DateTime.Now.AddDays(-1).DayOfYear);
 		data.SetNDaysPlayedInRow(2);
 		Assert.True(data.UpdateNDaysPlayedInRow());
 		Assert.False(data.UpdateNDaysPlayedInRow());

@@ -1,6 +1,6 @@
 // Stand-in for the Java side of the Welderex SDK: the TrialPayAction record class, the offers the backend holds
 // (from catalog.json), the virtual good an offer rewards, and the static helpers the binding calls
-// (com.welderexunity.Unity.WelderexTrialPayAction, also reached as WelderexTPAction, and WelderexCore).
+// (com.welderexunity.Unity.WelderexTrialPayAction and WelderexCore).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -84,12 +84,6 @@ namespace com.welderexunity.Unity
 			return good.ValueKind == JsonValueKind.Undefined ? null : new com.welderex.VirtualGood.VirtualGood(good);
 		}
 		public static void WelderexTrialPayActionSetTrialPayActionVirtualGood(T t, com.welderex.VirtualGood.VirtualGood value) { t["virtualGood"] = value != null ? value.getId() : null; }
-	}
-
-	/// <summary>The name GetTrialPayActions reaches the same Java class by.</summary>
-	public class WelderexTPAction : WelderexTrialPayAction
-	{
-		protected WelderexTPAction() { }
 	}
 
 	public static class WelderexCore
