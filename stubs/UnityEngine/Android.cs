@@ -64,7 +64,7 @@ namespace UnityEngine
 		{
 			if (type == null) return null;
 			object[] unwrapped = Unwrap(args);
-			BindingFlags flags = BindingFlags.Public | (self == null ? BindingFlags.Static | BindingFlags.FlattenHierarchy : BindingFlags.Instance);
+			BindingFlags flags = BindingFlags.Public | (self == null ? BindingFlags.Static : BindingFlags.Instance);
 			MethodInfo m = type.GetMethods(flags).FirstOrDefault(x => x.Name == methodName && x.GetParameters().Length == unwrapped.Length);
 			if (m == null) { Debug.LogError("AndroidJavaObject: no method " + type.FullName + "." + methodName); return null; }
 			ParameterInfo[] ps = m.GetParameters();

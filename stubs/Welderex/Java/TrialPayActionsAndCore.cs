@@ -35,10 +35,8 @@ namespace com.welderexunity.Unity
 {
 	using T = com.welderex.TrialPayAction.TrialPayAction;
 
-	public class WelderexTrialPayAction
+	public static class WelderexTrialPayAction
 	{
-		protected WelderexTrialPayAction() { }
-
 		static Records Store
 		{
 			get
