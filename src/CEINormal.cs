@@ -50,9 +50,9 @@ public class CEINormal : CEInstantiatorBase {
 		else{
 			// The anchor child's name must match the ERotType name, for example
 			// AnchorPoints/<srtype>.
-			Transform anchor_to_psycho = relativeEnvironment.Find("AnchorPoints/" + srtype.ToString());
+			Transform anchor = relativeEnvironment.Find("AnchorPoints/" + srtype.ToString());
 			
-			NextEnvironment = ObjectPoolManager.CreatePooled(Group.m_LoadedPrefabs[EnvID], anchor_to_psycho.position, anchor_to_psycho.rotation);
+			NextEnvironment = ObjectPoolManager.CreatePooled(Group.m_LoadedPrefabs[EnvID], anchor.position, anchor.rotation);
 			
 			string[] typ = NextEnvironment.name.Split('_');
 			

@@ -27,8 +27,8 @@ public class CEITutorial : CEInstantiatorBase {
 			NextEnvironment = ObjectPoolManager.CreatePooled(Group.m_LoadedPrefabs[EnvID], Vector3.zero, Quaternion.identity);
 		}
 		else{
-			Transform anchor_to_psycho = relativeEnvironment.Find("AnchorPoints/" + srtype.ToString());
-			NextEnvironment = ObjectPoolManager.CreatePooled(Group.m_LoadedPrefabs[EnvID], anchor_to_psycho.position, anchor_to_psycho.rotation);
+			Transform anchor = relativeEnvironment.Find("AnchorPoints/" + srtype.ToString());
+			NextEnvironment = ObjectPoolManager.CreatePooled(Group.m_LoadedPrefabs[EnvID], anchor.position, anchor.rotation);
 		}
 		
 		NextEnvironment.transform.parent = LevelLoader.Instance.transform;

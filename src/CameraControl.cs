@@ -46,12 +46,12 @@ public class CameraControl : MonoBehaviour
     private void LateUpdate() {
         // Turn coroutines clear this flag to drive the camera themselves; the far-plane easing
         // runs either way.
-        if (mStandardFollow) StandarCameraFollow();
+        if (mStandardFollow) StandardCameraFollow();
 		
         UpdateCameraFar();
     }
 
-    private void StandarCameraFollow() {
+    private void StandardCameraFollow() {
         Vector3 newPos = new Vector3(
             currentLockObject.position.x * ((mFollowType == CamFollowType.Near) ? 1 : CameraRailFollowFactor),
             currentLockObject.position.y,
@@ -67,9 +67,9 @@ public class CameraControl : MonoBehaviour
     }
 
     private IEnumerator TurnFollowAnimation(TurnType t) {
-        // TurnType value 0 maps to the left view and anything else to the right; starting from the
+        // A left turn maps to the left view and anything else to the right; starting from the
         // camera's pose avoids a jump.
-        ChangeToFollow(((int)t == 0) ? CamFollowType.left : CamFollowType.right, 10, true);
+        ChangeToFollow((t == TurnType.left) ? CamFollowType.left : CamFollowType.right, 10, true);
         // Runs until stopped by name in FinishTurnAnimation, so it must be started with the string
         // overload.
         while (true) {
@@ -141,7 +141,7 @@ public class CameraControl : MonoBehaviour
         return LockObject.root;
     }
 
-    public void SetStandarFollow(bool b) {
+    public void SetStandardFollow(bool b) {
         mStandardFollow = b;
     }
 
@@ -154,7 +154,7 @@ public class CameraControl : MonoBehaviour
         ChangeToFollow(CamFollowType.Normal, 10, true);
         StartCoroutine("FinishTurnFollowAnimation");
         yield return new WaitForSeconds(0.5f);
-        SetStandarFollow(true);
+        SetStandardFollow(true);
         StopCoroutine("FinishTurnFollowAnimation");
     }
 }

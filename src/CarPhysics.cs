@@ -379,7 +379,7 @@ public class CarPhysics : MonoBehaviour
 		transform.parent     = triggersObject;
 		
 		/* Put Cam in Turn Mode */
-		FlatMorphCar.Instance.cam.SetStandarFollow(false);
+		FlatMorphCar.Instance.cam.SetStandardFollow(false);
 		FlatMorphCar.Instance.cam.transform.parent = triggersObject;
 		yield return new WaitForFixedUpdate();
 		

@@ -167,9 +167,7 @@ public class EnvManager : MonoBehaviour {
 			{	
 				if(GroupsOfEnv.Length == 2){
 				    // With 2 groups and no subways, the index alternates 0, 1, 0.
-				    int aux = (mCurrentEGroupIdx + 1) % GroupsOfEnv.Length;					
-					
-					UpdateGroupIdx(aux);
+					UpdateGroupIdx((mCurrentEGroupIdx + 1) % GroupsOfEnv.Length);
 				}
 				else{
 					UseNextStandardGroup();
@@ -190,9 +188,7 @@ public class EnvManager : MonoBehaviour {
 			if(GroupsOfEnv.Length == 2){
 				if(isOnSubway) return false;
 				
-				int aux = m_SubwayCut;
-				
-				UpdateGroupIdx(aux);
+				UpdateGroupIdx(m_SubwayCut);
 			}
 			else{
 				if(isOnSubway){		

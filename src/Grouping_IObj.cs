@@ -13,9 +13,9 @@ public class Grouping_IObj : MonoBehaviour {
 	void Group(){
 		int total = transform.parent.childCount;
 		for(int i = total - 1; i >= 0; i--){	
-			Transform children = transform.parent.GetChild(i);
-			if(children.GetInstanceID() != transform.GetInstanceID())
-				children.parent = transform;
+			Transform child = transform.parent.GetChild(i);
+			if(child.GetInstanceID() != transform.GetInstanceID())
+				child.parent = transform;
 		}
 	}
 	

@@ -30,9 +30,9 @@ public class IObjectReset : MonoBehaviour {
 	void Start () {
 		
 		int i = 0;
-		foreach(Transform children in ChildsToReset)
+		foreach(Transform child in ChildsToReset)
 		{
-			Re_Set(children, i);
+			Re_Set(child, i);
 			i++;
 		}
 	}

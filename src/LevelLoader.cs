@@ -185,13 +185,13 @@ public class LevelLoader : MonoBehaviour
         }
         else
         {
-            GameObject Temp1 = m_EnvInstances[m_PlayerEnvIndex];
+            GameObject cornerEnv = m_EnvInstances[m_PlayerEnvIndex];
             // The branch not taken: slot 2 if the turn used slot 3, otherwise slot 3.
-            GameObject Temp2 = m_EnvInstances[m_TurnIndex == 3 ? 2 : 3];
+            GameObject branchNotTaken = m_EnvInstances[m_TurnIndex == 3 ? 2 : 3];
 
             // Both recycles are awaited before the surviving branch moves into slot 0.
-            yield return EnvironmentAdmin.StartCoroutine(EnvironmentAdmin.RecycleEnvironment(Temp1));
-            yield return EnvironmentAdmin.StartCoroutine(EnvironmentAdmin.RecycleEnvironment(Temp2));
+            yield return EnvironmentAdmin.StartCoroutine(EnvironmentAdmin.RecycleEnvironment(cornerEnv));
+            yield return EnvironmentAdmin.StartCoroutine(EnvironmentAdmin.RecycleEnvironment(branchNotTaken));
 
 
             m_EnvInstances[0] = m_EnvInstances[m_TurnIndex];
@@ -233,12 +233,12 @@ public class LevelLoader : MonoBehaviour
 
     public bool ChangeEnvironmentGroup(bool ToSubways)
     {
-        bool H = EnvironmentAdmin.ChangeEGroup(ToSubways);
+        bool changedGroup = EnvironmentAdmin.ChangeEGroup(ToSubways);
         // Resets the distance mark even when ChangeEGroup returns false, so the next
         // distance-based change waits another MilleageForGroupChange.
         LastChangeMilleage = Mathf.FloorToInt(KMSCounter.GetKMS());
         EnvInstantiatedCounter = 0;
-        return H;
+        return changedGroup;
     }
     private IEnumerator InstantiateCornerEnvs()
     {
@@ -339,9 +339,9 @@ public class LevelLoader : MonoBehaviour
         }
 
         Vector4 StartOffset = CurvedMaterials[0].GetVector("_QOffset");
-        Vector4 DestintyOffset = StartOffset; 
-        DestintyOffset.x = props.cDestinyLimit.x;
-        DestintyOffset.y = props.cDestinyLimit.y;
+        Vector4 DestinyOffset = StartOffset; 
+        DestinyOffset.x = props.cDestinyLimit.x;
+        DestinyOffset.y = props.cDestinyLimit.y;
 
         float cTime = props.cTime;
         const float dTime = 0.025f;
@@ -352,14 +352,14 @@ public class LevelLoader : MonoBehaviour
         {
             foreach (Material M in CurvedMaterials)
             {
-                Vector4 Offset = ((1 - t) * StartOffset) + (t * DestintyOffset);
+                Vector4 Offset = ((1 - t) * StartOffset) + (t * DestinyOffset);
                 M.SetVector("_QOffset", Offset);
             }
             yield return new WaitForSeconds(dTime);
             t += tStep;
         }
         // The steps may stop short of 1, so the destination is set once the loop ends.
-        foreach (Material M in CurvedMaterials) M.SetVector("_QOffset", DestintyOffset);
+        foreach (Material M in CurvedMaterials) M.SetVector("_QOffset", DestinyOffset);
     }
 
 
