@@ -67,7 +67,7 @@ public class BananaCount : MonoBehaviour {
 		mFactor=1;
 	}
 	
-	public void RestBananas(int amount)
+	public void SubtractBananas(int amount)
 	{
 		// Removal never drops the count below zero.
 		if(nBananas == 0)

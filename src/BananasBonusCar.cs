@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using GlobalSettings;
 
 public class BananasBonusCar : MonoBehaviour {
 
@@ -29,12 +30,12 @@ public class BananasBonusCar : MonoBehaviour {
 
     IEnumerator AnimateBananasToGUI()
     {
-        GameEventsManager<int >.InvokeCallback(GameEvents.PlaySound,(int)0);
+        GameEventsManager<int >.InvokeCallback(GameEvents.PlaySound,0);
         BananaChild.parent = null;
-        // Layer 15 is used while the banana flies to the counter, and layer 11 in the world; the
-        // same two values are used in Bonus.
-        BananaChild.gameObject.layer = 15;
-        if (BananaChild.childCount > 0) BananaChild.GetChild(0).gameObject.layer = 15;
+        // The GUI layer is used while the banana flies to the counter, and the banana layer in the
+        // world; Bonus uses the same two.
+        BananaChild.gameObject.layer = Layers.lGuiLayer;
+        if (BananaChild.childCount > 0) BananaChild.GetChild(0).gameObject.layer = Layers.lGuiLayer;
         // The banana is flattened to z 0 and scaled by 100 so it shows on the counter's plane.
         BananaChild.position = new Vector3(BananaChild.position.x, BananaChild.position.y, 0f);
         BananaChild.localScale = Vector3.one * 100;
@@ -66,8 +67,8 @@ public class BananasBonusCar : MonoBehaviour {
         BananaChild.parent = transform;
         BananaChild.localPosition = defaultLocalPos;
         BananaChild.localRotation = defaultLocalRot;
-        BananaChild.gameObject.layer = 11;
-        if (BananaChild.childCount > 0) BananaChild.GetChild(0).gameObject.layer = 11;
+        BananaChild.gameObject.layer = Layers.Banana;
+        if (BananaChild.childCount > 0) BananaChild.GetChild(0).gameObject.layer = Layers.Banana;
         rigidbody.velocity = Vector3.zero;
         rigidbody.angularVelocity = Vector3.zero;
 

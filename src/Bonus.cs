@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using GlobalSettings;
 
 /// <summary>
 /// Collectible that flies to the banana counter. Its static fields are shared by every instance.
@@ -44,7 +45,7 @@ public class Bonus : MonoBehaviour
         {
             StartCoroutine(AnimateToGUI());
             timer = AnimationRate + Time.time;
-            GameEventsManager<int>.InvokeCallback(GameEvents.PlaySound, (int)0);
+            GameEventsManager<int>.InvokeCallback(GameEvents.PlaySound, 0);
         }
         else
         {
@@ -54,7 +55,7 @@ public class Bonus : MonoBehaviour
 
     IEnumerator AnimateToGUI()
     {
-        gameObject.layer = 15;
+        gameObject.layer = Layers.lGuiLayer;
         animation.Stop();
 
         transform.parent = null;
@@ -92,7 +93,7 @@ public class Bonus : MonoBehaviour
         // Resets the shared throttle for all bonuses whenever any instance starts.
         timer = 0f;
 
-        gameObject.layer = 11;
+        gameObject.layer = Layers.Banana;
         transform.localScale = Vector3.one;
         collider.enabled = true;
         // Every other spawned instance starts its loop half a clip late, so neighbours are out of

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using GlobalSettings;
 
 /// <summary>
 /// Same as Bonus, but points default to 30.
@@ -43,7 +44,7 @@ public class Bonus2 : MonoBehaviour
         {
             StartCoroutine(AnimateToGUI());
             timer = AnimationRate + Time.time;
-            GameEventsManager<int>.InvokeCallback(GameEvents.PlaySound, (int)0);
+            GameEventsManager<int>.InvokeCallback(GameEvents.PlaySound, 0);
         }
         else
         {
@@ -53,7 +54,7 @@ public class Bonus2 : MonoBehaviour
 
     IEnumerator AnimateToGUI()
     {
-        gameObject.layer = 15;
+        gameObject.layer = Layers.lGuiLayer;
         animation.Stop();
 
         transform.parent = null;
@@ -90,7 +91,7 @@ public class Bonus2 : MonoBehaviour
     {
         timer = 0f;
 
-        gameObject.layer = 11;
+        gameObject.layer = Layers.Banana;
         transform.localScale = Vector3.one;
         collider.enabled = true;
         // Alternate instances start half a clip late; the toggle is shared by all Bonus2

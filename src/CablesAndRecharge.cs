@@ -45,7 +45,7 @@ public class CablesAndRecharge : ContinueObjControl {
 		//	Reactivate timer
 		Timer.UnPause();
 		//	Take bananas
-		BananaCount.Instance.RestBananas(intPrice);
+		BananaCount.Instance.SubtractBananas(intPrice);
 		//	Resume the recording paused for the offer
 		Everyplay.SharedInstance.ResumeRecording();
 		//	Destroy object

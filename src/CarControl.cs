@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using GlobalSettings;
 
 [System.Serializable]public class MorphTimes
 {
@@ -424,8 +425,8 @@ public class CarControl : MonoBehaviour
 	{
 		RaycastHit hit;
 		GameController gcont = GameController.Instance;
-		// Only hits on layer 15 within the main camera's far distance count as GUI touches.
-		if(Physics.Raycast(GUICamera.ScreenPointToRay(userPos), out hit, Camera.main.far, 1 << 15))
+		// Only hits on the GUI layer within the main camera's far distance count as GUI touches.
+		if(Physics.Raycast(GUICamera.ScreenPointToRay(userPos), out hit, Camera.main.far, 1 << Layers.lGuiLayer))
 		{
 			string GUIName = hit.transform.name;
 			switch(GUIName)

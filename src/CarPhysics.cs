@@ -588,7 +588,7 @@ public class CarPhysics : MonoBehaviour
 		else if(collision.collider.CompareTag("tObstacle"))
 		{
 			/* Obstacle Behaviour */
-			ObstacleThrough( collision,  true);
+			ObstacleThrow( collision,  true);
 			
 			/* Damage the player */
 			if (FlatMorphCar.Instance.IsInState(CarStateType.landing) ||
@@ -610,7 +610,7 @@ public class CarPhysics : MonoBehaviour
 		else if(collision.collider.CompareTag("tBananaCar"))
 		{
 			collision.transform.SendMessage("Animate");
-			ObstacleThrough( collision, false);
+			ObstacleThrow( collision, false);
 		}
 	}
 	
@@ -619,7 +619,7 @@ public class CarPhysics : MonoBehaviour
 	/// The pushes scale with mass, so obstacles of any mass fly off in a similar way. The side they
 	/// fly to is chosen at random.
 	/// </summary>
-	private void ObstacleThrough( Collision collision, bool singleRecycle)
+	private void ObstacleThrow( Collision collision, bool singleRecycle)
 	{
 		/* Change to moving physics */
 		collision.rigidbody.constraints  = RigidbodyConstraints.None;

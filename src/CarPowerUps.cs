@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using GlobalSettings;
 
 public class CarPowerUps : MonoBehaviour {
 	
@@ -57,9 +58,9 @@ public class CarPowerUps : MonoBehaviour {
 			FlatMorphCar.Instance.animations.carParts.HornMagnet.gameObject.SetActiveRecursively(false);
 			break;
 		case PowerUpType.Ghost:
-			// Layer 10 is the car's normal collision layer; the ghost and hit-recovery code move
-			// it to 8 and back.
-			FlatMorphCar.Instance.physics.cColliders.CarBoxCollider.gameObject.layer=10;
+			// The player layer is the car's normal collision layer; the ghost and hit-recovery code
+			// move it to the invisible layer and back.
+			FlatMorphCar.Instance.physics.cColliders.CarBoxCollider.gameObject.layer=Layers.Player;
 			foreach(SkinnedMeshRenderer s in FlatMorphCar.Instance.animations.carParts.RenderingObjects)
 				s.material=PUpsGUIPrefabs.NormalAndGhostMats[0];
 			break;
@@ -140,7 +141,7 @@ public class CarPowerUps : MonoBehaviour {
 		CurrPUpState=PowerUpType.TurboBumper;
 		FlatMorphCar.Instance.cam.ChangeToFollow(CamFollowType.Far,3.0f,false);
 		
-		BumperPower=ObjectPoolManager.CreatePooled(PUpsGUIPrefabs.BumperObj,Vector3.zero,Quaternion.identity) as GameObject;
+		BumperPower=ObjectPoolManager.CreatePooled(PUpsGUIPrefabs.BumperObj,Vector3.zero,Quaternion.identity);
 		BumperPower.transform.parent=FlatMorphCar.Instance.animations.carParts.BumperHolder;
 		BumperPower.transform.localPosition=Vector3.zero;
 		BumperPower.transform.localRotation=Quaternion.identity;
@@ -190,8 +191,8 @@ public class CarPowerUps : MonoBehaviour {
 		float t=Time.time;
 		Vector3 dirMToBanana;
 		while (Time.time-t < Properties.MagnetSegs){
-			// Layer mask 2048 is layer 11 only; the last hit is the one the magnet turns towards.
-			Collider[] bananas=Physics.OverlapSphere(transform.position,20.0f,2048);
+			// Bananas only; the last hit is the one the magnet turns towards.
+			Collider[] bananas=Physics.OverlapSphere(transform.position,20.0f,1 << Layers.Banana);
 			if (bananas != null && bananas.Length > 0){
 				dirMToBanana=bananas[bananas.Length-1].transform.position-HMContainer.position;
 				
@@ -202,9 +203,9 @@ public class CarPowerUps : MonoBehaviour {
 					// Only the z gap is checked, so a banana counts as picked once it is within 1
 					// unit ahead of the magnet.
 					if (b.transform.position.z-magnet.position.z < 1.0f){
-						// Moving it to layer 15 takes it out of the layer-11 mask, so it is not
+						// Moving it to the GUI layer takes it out of the banana mask, so it is not
 						// pulled again.
-						b.gameObject.layer=15;
+						b.gameObject.layer=Layers.lGuiLayer;
 						b.SendMessage("PickedAnimate");
 					}
 				}
@@ -223,7 +224,7 @@ public class CarPowerUps : MonoBehaviour {
 	private IEnumerator Start_Ghost_PowerUp(){
 		StopCurrentPowerUp();
 		CurrPUpState=PowerUpType.Ghost;
-		FlatMorphCar.Instance.physics.cColliders.CarBoxCollider.gameObject.layer=8;
+		FlatMorphCar.Instance.physics.cColliders.CarBoxCollider.gameObject.layer=Layers.Invisible;
 	
 		foreach(SkinnedMeshRenderer s in FlatMorphCar.Instance.animations.carParts.RenderingObjects)
 			s.material=PUpsGUIPrefabs.NormalAndGhostMats[1];
@@ -233,7 +234,7 @@ public class CarPowerUps : MonoBehaviour {
 		foreach(SkinnedMeshRenderer s in FlatMorphCar.Instance.animations.carParts.RenderingObjects)
 			s.material=PUpsGUIPrefabs.NormalAndGhostMats[0];
 
-		FlatMorphCar.Instance.physics.cColliders.CarBoxCollider.gameObject.layer=10;
+		FlatMorphCar.Instance.physics.cColliders.CarBoxCollider.gameObject.layer=Layers.Player;
 		CurrPUpState=PowerUpType.None;
 	}
 	
@@ -259,9 +260,8 @@ public class CarPowerUps : MonoBehaviour {
 		
 		Horn.animation.Play("hornLoop");
 
-		// Mask 512 is layer 9. Obstacles are pushed once, when the loop animation starts, not over
-		// the whole HornSegs.
-		Collider[] Obstacles=Physics.OverlapSphere(transform.position,Properties.HornDistance,512);
+		// Obstacles are pushed once, when the loop animation starts, not over the whole HornSegs.
+		Collider[] Obstacles=Physics.OverlapSphere(transform.position,Properties.HornDistance,1 << Layers.Obstacle);
 			
 		foreach (Collider hit in Obstacles) {
 			float force=500.0f;

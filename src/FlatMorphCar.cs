@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using GlobalSettings;
 
 public class FlatMorphCar : MonoBehaviour {
 	public static FlatMorphCar Instance;
@@ -128,7 +129,7 @@ public class FlatMorphCar : MonoBehaviour {
 	}	
 	
 	// Substracts x HP from current ones. 
-	private void SubstractHealthPoints(int amount){
+	private void SubtractHealthPoints(int amount){
 		HealthPoints-=amount;
 		if (HealthPoints<0) HealthPoints=0;
 	}	
@@ -141,7 +142,7 @@ public class FlatMorphCar : MonoBehaviour {
 		HealthBar.ApplyDamage(nHits);
 		GameEventsManager<int>.InvokeCallback(GameEvents.PlaySound,2);
 		
-		SubstractHealthPoints(nHits);
+		SubtractHealthPoints(nHits);
 
 		if(HealthPoints <= 0){
 			// A single fatal hit plays the death animation; a double one plays the crash.
@@ -168,8 +169,8 @@ public class FlatMorphCar : MonoBehaviour {
 			animations.animation.CrossFade(animType.wreck.ToString(),0.25f);
 		}
 		animations.carParts.TopStars.gameObject.SetActiveRecursively(true);		
-		// Layer 8 for the recovery time, as during the ghost power-up.
-		Instance.physics.cColliders.CarBoxCollider.gameObject.layer=8;
+		// The invisible layer for the recovery time, as during the ghost power-up.
+		Instance.physics.cColliders.CarBoxCollider.gameObject.layer=Layers.Invisible;
 		Instance.physics.PutColliderToNormalState();
 		float hitTime=Time.time;
 		// Each blink cycle takes 0.2 s, so the 2 s default gives about 10 blinks.
@@ -183,7 +184,7 @@ public class FlatMorphCar : MonoBehaviour {
 			}
 			yield return new WaitForSeconds(0.1f);
 		}
-		Instance.physics.cColliders.CarBoxCollider.gameObject.layer=10;
+		Instance.physics.cColliders.CarBoxCollider.gameObject.layer=Layers.Player;
 		animations.carParts.TopStars.gameObject.SetActiveRecursively(false);
 	}
 	

@@ -2,10 +2,10 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Shakes the icon, flies it to the timer at top left, then adds RestSegs seconds to the timer.
+/// Shakes the icon, flies it to the timer at top left, then takes SecondsToSubtract seconds off the timer.
 /// </summary>
 public class GainTime : MonoBehaviour {
-    const float RestSegs = 10f;
+    const float SecondsToSubtract = 10f;
     Rect DefaultInset;
 
     Vector3 PosOfDestiny = new Vector3(0.02f, 0.9f, 1f);
@@ -39,7 +39,7 @@ public class GainTime : MonoBehaviour {
         ObjectPoolManager.DestroyPooled(gameObject);
         // Called after the pooled object is released, so a caller relying on this needs the
         // coroutine to survive that.
-        Timer.RestSegs(RestSegs);
+        Timer.SubtractSeconds(SecondsToSubtract);
     }
 
     void ChangeInset(Rect newInset) {

@@ -68,7 +68,7 @@ public class HealthBar : MonoBehaviour {
     }
 
 
-    private static void RestHealthPoints(float amount) {
+    private static void SubtractHealthPoints(float amount) {
         AddHealthPoints(-amount);
     }
 
@@ -80,7 +80,7 @@ public class HealthBar : MonoBehaviour {
     }
 
     public static void ApplyDamage(int nHits) {
-        RestHealthPoints(DamageRate * nHits);
+        SubtractHealthPoints(DamageRate * nHits);
 		mNHits += nHits;
         healthPoints = Mathf.Max(healthPoints - nHits, 0);
     }

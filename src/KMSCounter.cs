@@ -39,7 +39,7 @@ public class KMSCounter : MonoBehaviour {
 		StartCoroutine(CounterUpdate());
 	}
 	
-	void UpdateKSM() {
+	void UpdateKMS() {
 		counter.text = Mathf.FloorToInt(kms).ToString();
 	}
 	
@@ -58,7 +58,7 @@ public class KMSCounter : MonoBehaviour {
 			// Backward movement on z is ignored, so the distance never goes down.
 			if( dz < 0) continue;
 			kms += dz;
-			UpdateKSM();
+			UpdateKMS();
 		}
 	}
 	
@@ -76,6 +76,6 @@ public class KMSCounter : MonoBehaviour {
 		// Restores the saved distance when a run resumes. Otherwise it starts at 0.
 		kms = GameController.Instance.NeedToRestoreDataToInGame()? GameController.Instance.mInGameData.mKms : 0;
 		timeRun = 0;
-		UpdateKSM ();
+		UpdateKMS ();
 	}
 }

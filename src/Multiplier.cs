@@ -2,10 +2,10 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Same flight as GainTime but to the top-right counter, also adding RestSegs to the timer.
+/// Same flight as GainTime but to the top-right counter, also taking SecondsToSubtract off the timer.
 /// </summary>
 public class Multiplier : MonoBehaviour {
-    const float RestSegs = 10f;
+    const float SecondsToSubtract = 10f;
     Rect DefaultInset;
 
     /// <summary>
@@ -38,7 +38,7 @@ public class Multiplier : MonoBehaviour {
         iTween.ValueTo(gameObject, iTween.Hash("from", DefaultInset, "to", new Rect(20,-103.5f,0,0), "onupdate", "ChangeInset", "time", 0.5f, "easeType",iTween.EaseType.linear));
         yield return new WaitForSeconds(0.5f);
         ObjectPoolManager.DestroyPooled(gameObject);
-        Timer.RestSegs(RestSegs);
+        Timer.SubtractSeconds(SecondsToSubtract);
     }
 
     void ChangeInset(Rect newInset) {

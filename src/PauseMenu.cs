@@ -1,4 +1,5 @@
 using UnityEngine;
+using GlobalSettings;
 
 /// <summary>
 /// Pause overlay: freezes time, pauses recording, and handles the buttons that resume or leave the
@@ -100,8 +101,8 @@ public class PauseMenu : MonoBehaviour {
 	void processGUITouch(Vector2 userPos){
 		
 		RaycastHit hit;
-		// Only layer 15 is hit, so gameplay objects cannot take pause taps.
-		if  (Physics.Raycast(GUICamera.ScreenPointToRay(userPos.ToV3()), out hit, GUICamera.far, 1 << 15))
+		// Only the GUI layer is hit, so gameplay objects cannot take pause taps.
+		if  (Physics.Raycast(GUICamera.ScreenPointToRay(userPos.ToV3()), out hit, GUICamera.far, 1 << Layers.lGuiLayer))
 		{
 			if (hit.transform.name == "More"){
                 // During a challenge the leave, restart and replay buttons do nothing; only Resume

@@ -1,4 +1,5 @@
 using UnityEngine;
+using GlobalSettings;
 
 /// <summary>
 /// Continue offer: paying a charge revives the player; when the countdown ends the results load.
@@ -23,8 +24,8 @@ public class RechargeEnergy : ContinueObjControl {
     public override void ProcessGUITouch(Vector2 userPos)
     {
         RaycastHit hit;
-        // Only layer 15 is hit: Pay recharges, and a tap on no layer-15 collider shortens the countdown.
-        if (Physics.Raycast(cam2D.ScreenPointToRay(userPos.ToV3()), out hit, 100f, 1 << 15))
+        // Only the GUI layer is hit: Pay recharges, and a tap on no GUI collider shortens the countdown.
+        if (Physics.Raycast(cam2D.ScreenPointToRay(userPos.ToV3()), out hit, 100f, 1 << Layers.lGuiLayer))
         {
             if (hit.transform.name == "Pay")
             {

@@ -125,9 +125,8 @@ public class ResultsGUI : MonoBehaviour {
 
 				case "watchrun":
 
-					int KM = KMSCounter.GetKMS();
 					Everyplay.SharedInstance.SetMetadata("level", "Drive Me Bananas");
-					Everyplay.SharedInstance.SetMetadata("kms", KM);
+					Everyplay.SharedInstance.SetMetadata("kms", KMSCounter.GetKMS());
 					Everyplay.SharedInstance.PlayLastRecording();
 
 
@@ -313,7 +312,7 @@ public class ResultsGUI : MonoBehaviour {
 		int extraTotalKms = Mathf.Max(0, Mathf.RoundToInt(targetKMS) -ScoreDefs.kmsInRow);
 		// Score per extra km; e.g. 100 score per 50 kms gives 2 per km. A kmsExtra of 0 yields
 		// infinity or NaN here.
-		float scoreOfAnExtraKM = (float)ScoreDefs.scoreForExtraKms / (float)ScoreDefs.kmsExtra;
+		float scoreOfAnExtraKM = (float)ScoreDefs.scoreForExtraKms / ScoreDefs.kmsExtra;
 		targetTotalScore += Mathf.FloorToInt(extraTotalKms * scoreOfAnExtraKM);
 		int totalScore = 0;
 		int totalScoreSpeed =1;

@@ -102,7 +102,7 @@ public class Timer : MonoBehaviour {
 			return (seg);
 	}
 
-	public static void RestSegs( float amount ) {
+	public static void SubtractSeconds( float amount ) {
 			// At 10 seconds or less left in the first minute, the time is set to zero and not
 			// subtracted.
 			if( min==0 && seg <= 10f ) 
