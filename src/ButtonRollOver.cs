@@ -9,7 +9,7 @@ public class ButtonRollOver : MonoBehaviour
 	private Color mAlphaColor;
 	
 	public AppStoreLoader storeLoader;
-	string name;
+	string parentName;
 
 	void Awake()
 	{
@@ -23,10 +23,10 @@ public class ButtonRollOver : MonoBehaviour
 	{
 		// The product is chosen by the parent's name, so renaming a store object in the scene
 		// silently disables its purchase.
-		name = transform.parent.name;
+		parentName = transform.parent.name;
 		transform.renderer.material.color = mAlphaColor;
 		
-		switch (name) 
+		switch (parentName) 
 		{
 			case "BuySomeBananasGood":
 				storeLoader.buyCurrency("Bananas");

@@ -1,4 +1,5 @@
 using UnityEngine;
+using GlobalSettings;
 
 /// <summary>
 /// Continue screen shown when charges run out: paying goes to the store, otherwise a countdown
@@ -24,8 +25,8 @@ public class ChargesOver : ContinueObjControl {
 	public override void ProcessGUITouch(Vector2 userPos){
 		RaycastHit hit;
 		Ray ray = cam2D.ScreenPointToRay(userPos);
-		// Only colliders on layer 15 count as buttons; any touch elsewhere speeds the countdown.
-		if (Physics.Raycast(ray, out hit, 100f, 1 << 15)){
+		// Only colliders on the GUI layer count as buttons; any touch elsewhere speeds the countdown.
+		if (Physics.Raycast(ray, out hit, 100f, 1 << Layers.lGuiLayer)){
 			if(hit.transform.name == "Pay"){
 				timeCounter.stopCountDown = true;
 				Recharge();

@@ -68,23 +68,23 @@ public class HookReward : MonoBehaviour {
 
 			if( itemType == RewardType.BANANAS ) {
 
-				GameObject static_instance = Instantiate( Resources.Load(BananaUnitPrefab) ) as GameObject;
-				BananaRewardUnit non_static_bru = static_instance.GetComponent<BananaRewardUnit>();
-				non_static_bru.quantity = item.quantity_or_level;
-				non_static_bru.UpdateUI();
-				non_static_bru.transform.position = pos;
-				static_instance.transform.parent = transform;
+				GameObject bananaUnitObject = Instantiate( Resources.Load(BananaUnitPrefab) ) as GameObject;
+				BananaRewardUnit bananaUnit = bananaUnitObject.GetComponent<BananaRewardUnit>();
+				bananaUnit.quantity = item.quantity_or_level;
+				bananaUnit.UpdateUI();
+				bananaUnit.transform.position = pos;
+				bananaUnitObject.transform.parent = transform;
 
 			} else {
 
-				GameObject static_instance2 = Instantiate( Resources.Load(PUPUnitPrefab) ) as GameObject;
-				PowerUpRewardUnit non_static_pru = static_instance2.GetComponent<PowerUpRewardUnit>();
-				non_static_pru.IsUpgrade = itemType == RewardType.UPGRADE;
-				non_static_pru.quantity_or_level = item.quantity_or_level;
-				non_static_pru.type = item.puptype;
-				non_static_pru.UpdateUI();
-				non_static_pru.transform.position = pos;
-				static_instance2.transform.parent = transform;
+				GameObject powerUpUnitObject = Instantiate( Resources.Load(PUPUnitPrefab) ) as GameObject;
+				PowerUpRewardUnit powerUpUnit = powerUpUnitObject.GetComponent<PowerUpRewardUnit>();
+				powerUpUnit.IsUpgrade = itemType == RewardType.UPGRADE;
+				powerUpUnit.quantity_or_level = item.quantity_or_level;
+				powerUpUnit.type = item.puptype;
+				powerUpUnit.UpdateUI();
+				powerUpUnit.transform.position = pos;
+				powerUpUnitObject.transform.parent = transform;
 
 			}
 

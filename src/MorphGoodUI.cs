@@ -24,7 +24,7 @@ public class MorphGoodUI : MonoBehaviour
 	void Update()
 	{
 		// Repositions the bar every frame from currentLevel.
-		UISetLeveBar();
+		UISetLevelBar();
 	}
 	
 	void UISetTitle()
@@ -39,7 +39,7 @@ public class MorphGoodUI : MonoBehaviour
 		mUpParts.PriceMesh.text = LevelsPack.vgLevels[currentLevel].VirtualGoodMainCurrency.ToString();
 	}
 
-	void UISetLeveBar()
+	void UISetLevelBar()
 	{
 		Transform bar = mUpParts.UpgradeBarParent.FindChild( "GreenBar" );
 		
@@ -61,7 +61,7 @@ public class MorphGoodUI : MonoBehaviour
 	{
 		UISetTitle();
 		UISetPrice();
-		UISetLeveBar();
+		UISetLevelBar();
 	}
 	
 	void FindCurrentLevel()

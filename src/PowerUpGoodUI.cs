@@ -44,7 +44,7 @@ public class PowerUpGoodUI : MonoBehaviour
 		pUpParts.Expansion.FindChild("ItemUpgradeDesc2").GetComponent<TextMesh>().text = IsOnMaxUpgrade()?string.Empty:LevelsPack.vgLevels[currentLevel].VirtualGoodDescription;
 	}
 	
-	void UISetLeveBar()
+	void UISetLevelBar()
 	{
 		Transform bar = pUpParts.UpgradeBarParent.FindChild( "GreenBar" );
 		
@@ -79,7 +79,7 @@ public class PowerUpGoodUI : MonoBehaviour
 		UISetTitle();
 		UISetPrice();
 		UISetDescription();
-		UISetLeveBar();
+		UISetLevelBar();
 		UISetUpgradePrice();
 		UISetStock();
 	}

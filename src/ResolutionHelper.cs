@@ -40,7 +40,7 @@ public class ResolutionHelper {
 
 		float[] DefaultARs = new float[] { 0.75f, 0.563f, 0.666f };
 
-		float fAR = (float)Screen.width / (float)Screen.height;	// ratio del dispositivo
+		float fAR = (float)Screen.width / Screen.height;	// ratio del dispositivo
 
 		float minAR = 10000;
 		
@@ -88,7 +88,7 @@ public class ResolutionHelper {
 	/// </summary>
 	public float GetDefaultViewportX( float inputWorldPositionX ) {
 
-		float W = AR_TABLE[DeviceARType.IPAD].x;
+		float W = AR_TABLE[mDefaultAR].x;
 
 		return  (inputWorldPositionX + W * 0.5f)/W;		// WorldPos ---> VIEWPORT DEFAULT
 	}
@@ -104,7 +104,7 @@ public class ResolutionHelper {
 
 	public float GetDefaultViewportY( float inputWorldPositionY ) {
 		
-		float H = AR_TABLE[DeviceARType.IPAD].y;
+		float H = AR_TABLE[mDefaultAR].y;
 		
 		return  (inputWorldPositionY + H * 0.5f)/H;		// WorldPos ---> VIEWPORT DEFAULT
 	}

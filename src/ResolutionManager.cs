@@ -14,14 +14,14 @@ public class ResolutionManager {
 	private static float m_dWidthRatioToDefault;
 	private static float m_dHeightRatioToDefault;
 
-	private static bool m_hbs = false;
+	private static bool m_hasBeenSet = false;
 
 	public static bool HasBeenSet() {
-		return m_hbs;
+		return m_hasBeenSet;
 	}
 
 	public static void SetResolution() {
-		if( m_hbs ) {
+		if( m_hasBeenSet ) {
 			Debug.LogWarning("ResoulutionManager: Resolution has been set already!");
 			return;
 		}
@@ -29,9 +29,9 @@ public class ResolutionManager {
 		m_dWidth = Screen.width;
 		m_dHeight = Screen.height;
 		// For example, a 768-wide screen gives a width ratio of 0.5.
-		m_dWidthRatioToDefault = m_dWidth / 1536f;
-		m_dHeightRatioToDefault = m_dHeight / 2048f;
-		m_hbs = true;
+		m_dWidthRatioToDefault = m_dWidth / (float)m_defaultWidth;
+		m_dHeightRatioToDefault = m_dHeight / (float)m_defaultHeight;
+		m_hasBeenSet = true;
 	}
 
 	/// <summary>
@@ -39,7 +39,7 @@ public class ResolutionManager {
 	/// with a minimum of 0.5 uses 0.5.
 	/// </summary>
 	public static Rect GetInsetForThisDevice( Rect InGuiTextureInset, float minRatio = 0.5f, bool RespectToWidth = true ) {
-		if( !m_hbs ) SetResolution();
+		if( !m_hasBeenSet ) SetResolution();
 
 		float ratio;
 		if( RespectToWidth ) {
@@ -52,7 +52,7 @@ public class ResolutionManager {
 	}
 
 	public static float GetDeviceScaledValue( float valueIn, float minRatio = 0.5f, bool RespectToWidth = true ) {
-		if( !m_hbs ) SetResolution();
+		if( !m_hasBeenSet ) SetResolution();
 
 		if( RespectToWidth )
 			return valueIn * ( m_dWidthRatioToDefault < minRatio ? minRatio : m_dWidthRatioToDefault );
@@ -61,7 +61,7 @@ public class ResolutionManager {
 	}
 
 	public static Vector3 GetDeviceLocalScale( Vector3 inputScale, float minRatio = 0.5f, bool RespectToWidth = true ) {
-		if( !m_hbs ) SetResolution();
+		if( !m_hasBeenSet ) SetResolution();
 
 		float ratio;
 		if( RespectToWidth ) {
@@ -77,7 +77,7 @@ public class ResolutionManager {
 	public static Vector3 GetViewportPosition( Vector3 worldPos ) {
 		// Maps reference world units centred on 0 to viewport: x = 0 gives 0.5, and x = -768 gives
 		// 0.
-		Vector3 vp = new Vector3( (worldPos.x + 768)/1536f, (worldPos.y + 1024)/2048f, worldPos.z );
+		Vector3 vp = new Vector3( (worldPos.x + m_defaultWidth * 0.5f)/m_defaultWidth, (worldPos.y + m_defaultHeight * 0.5f)/m_defaultHeight, worldPos.z );
 		return vp;
 	}
 
@@ -87,22 +87,22 @@ public class ResolutionManager {
     }
 
 	public static int GetDefaultWidth() {
-		if( !m_hbs ) SetResolution();
+		if( !m_hasBeenSet ) SetResolution();
 		return m_defaultWidth;
 	}
 
 	public static int GetDefaultHeight() {
-		if( !m_hbs ) SetResolution();
+		if( !m_hasBeenSet ) SetResolution();
 		return m_defaultHeight;
 	}
 
 	public static int GetDeviceWidth() {
-		if( !m_hbs ) SetResolution();
+		if( !m_hasBeenSet ) SetResolution();
 		return m_dWidth;
 	}
 
 	public static int GetDeviceHeight() {
-		if( !m_hbs ) SetResolution();
+		if( !m_hasBeenSet ) SetResolution();
 		return m_dHeight;
 	}
 

@@ -33,7 +33,7 @@ public class ShopView : StoreViewBase {
 				if(!PowerUpStoreItems.ContainsKey(puptype)) {
 					// Rows stack downward by creation order. With the defaults, the third row
 					// (Count 2) sits at y = -45 - 2*325 = -695.
-					Vector3 itemPos = viewProps.FirstItemPosition - Vector3.up*((float)PowerUpStoreItems.Count)*viewProps.DistanceBetweenItems;
+					Vector3 itemPos = viewProps.FirstItemPosition - Vector3.up*PowerUpStoreItems.Count*viewProps.DistanceBetweenItems;
 					
 					uivg = 
 						(Instantiate(ItemPrefab, itemPos, Quaternion.identity) as GameObject).
@@ -78,7 +78,7 @@ public class ShopView : StoreViewBase {
 				if(!MorphStoreItems.ContainsKey(morphtype)) {
 					// Morph rows are spaced a fixed 200 units apart and do not use
 					// viewProps.DistanceBetweenItems.
-					Vector3 itemPos = viewProps.FirstItemPosition-Vector3.up*((float)MorphStoreItems.Count)*200;
+					Vector3 itemPos = viewProps.FirstItemPosition-Vector3.up*MorphStoreItems.Count*200;
 					
 					uivg = 
 						(Instantiate(MorphItemPrefab, itemPos, Quaternion.identity) as GameObject).

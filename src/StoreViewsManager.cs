@@ -85,7 +85,7 @@ public class StoreViewsManager : MonoBehaviour {
 		LoadingGoodsObj.gameObject.active = false;
 	}
 	public void ShutDown() {
-		((ShopView) m_StoreViews[0]).ShutDown();
+		((ShopView) m_StoreViews[(int) storeViewType.shop]).ShutDown();
 	}
 	
 	public void ChangeTabOnCurrentView() {
@@ -134,7 +134,7 @@ public class StoreViewsManager : MonoBehaviour {
 		}
 		else if(m_viewIdx==storeViewType.coins) {
 			if(touchedT.name=="ItemBuy") {
-				m_StoreViews[1].SendMessage("OpenURLForThisFreeCoin", touchedT.parent.GetComponent<FreeCoinGoodUI>());
+				m_StoreViews[(int) storeViewType.coins].SendMessage("OpenURLForThisFreeCoin", touchedT.parent.GetComponent<FreeCoinGoodUI>());
 				return true;
 			}
 			if(touchedT.name=="tab")
@@ -146,7 +146,7 @@ public class StoreViewsManager : MonoBehaviour {
 				// Only single-charge items are bought from here. Other counts are ignored.
 				if(chargeUI.GetNCharges() == 1) {
 					GUIControl.DeactivateControl();
-					((ChargesView) m_StoreViews[2]).BuyWithBananas(chargeUI);
+					((ChargesView) m_StoreViews[(int) storeViewType.charges]).BuyWithBananas(chargeUI);
 					UpdateUIMoney();
 					UpdateChargesCounter();
 					GUIControl.ActivateControl();	

@@ -68,10 +68,10 @@ public class TaskCheckerM19 : TaskCheckerBase {
 	}
 	
 	private void UpdateMetersOnBananaPickUp(){
-		int tBanas = BananaCount.GetBananas();
-		if(tBanas > mPrevBananas){
+		int tBananas = BananaCount.GetBananas();
+		if(tBananas > mPrevBananas){
 			mMetersOnLastBananaPickUp = KMSCounter.GetKMS();
-			mPrevBananas = tBanas;
+			mPrevBananas = tBananas;
 		}
 	}
 	

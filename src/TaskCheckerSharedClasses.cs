@@ -122,7 +122,7 @@ public class TaskCheckerPUpgrader : TaskCheckerBase
 public class TaskCheckerMorpher : TaskCheckerBase
 {
 	MorphStateType mNeededState;
-	int mNMoprhsNeeded;
+	int mNMorphsNeeded;
 	int mNMorphsDone;
 	bool mInSequence;
 	bool mOnSuccess;
@@ -132,7 +132,7 @@ public class TaskCheckerMorpher : TaskCheckerBase
 	public TaskCheckerMorpher(taskType tType, int id, MorphStateType typeOfMorph, int nMorphsNeeded, bool inSequence, bool OnSuccess, bool OnSameRun) : base(tType,id)
 	{
 		mNeededState = typeOfMorph;
-		mNMoprhsNeeded = nMorphsNeeded;
+		mNMorphsNeeded = nMorphsNeeded;
 		mInSequence = inSequence;
 		mOnSuccess = OnSuccess;
 		mOnSameRun = OnSameRun;
@@ -185,7 +185,7 @@ public class TaskCheckerMorpher : TaskCheckerBase
 		if(pMorph == mNeededState)
 		{
 			mNMorphsDone++;
-			if(mNMorphsDone >= mNMoprhsNeeded) { TaskCompleted(); }
+			if(mNMorphsDone >= mNMorphsNeeded) { TaskCompleted(); }
 		}
 		else if (mInSequence)
 		{

@@ -164,7 +164,7 @@ public class TaskCheckerM6 : TaskCheckerBase
 #region Task Checker M7 Marathon Mako
 public class TaskCheckerM7 : TaskCheckerBase
 {
-	const int nMinNeeded = 240;
+	const int nSecondsNeeded = 240;
 	int mSecondsCounter;
 	
 	public TaskCheckerM7(taskType tType, int id) : base(tType,id)
@@ -191,7 +191,7 @@ public class TaskCheckerM7 : TaskCheckerBase
 
 			while (PauseMenu.isGamePaused()) {  yield return new WaitForFixedUpdate(); }
 
-			if(mSecondsCounter >= nMinNeeded) { TaskCompleted(); break; }
+			if(mSecondsCounter >= nSecondsNeeded) { TaskCompleted(); break; }
 			
 			yield return new WaitForSeconds(10);
 			mSecondsCounter+=10; //Controlling false positives, it could happen that we are a bit late

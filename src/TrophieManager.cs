@@ -39,7 +39,7 @@ public class TrophieManager {
 			// The pooled object is created on first use and reused for every queued trophy.
 			if(trophieObj == null){				
 				GameObject trop = Resources.Load(TrophiePrefabPath) as GameObject;
-				trophieObj = (GameObject)ObjectPoolManager.CreatePooled(trop, 
+				trophieObj = ObjectPoolManager.CreatePooled(trop, 
 					trop.transform.position, 
 					trop.transform.rotation);
 				tComp = trophieObj.GetComponent<TrophieAnimation>();

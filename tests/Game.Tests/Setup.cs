@@ -30,7 +30,7 @@ public abstract class GameTest : IDisposable
 		Fresh(typeof(GameAudioControl), "INSTANCEID", -1);
 		Fresh(typeof(GameAudioControl), "SoundON", true);
 		Fresh(typeof(ResolutionHelper), "inner_instance", null);
-		Fresh(typeof(ResolutionManager), "m_hbs", false);
+		Fresh(typeof(ResolutionManager), "m_hasBeenSet", false);
 		Fresh(typeof(Welderex.TrialPayAction), "javaUnityWelderexTrialPayAction", null);
 		UnityHost.SetScene("game", () =>
 		{
