@@ -105,7 +105,7 @@ namespace Welderex{
 		/// </summary>
 		public DateTime MissionLastUpdate {
 			get {
-				return new DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds((double)javaUnityWelderexMission.CallStatic<double>("WelderexMissionGetMissionLastUpdate",innerMissionJavaObject));
+				return new DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds(javaUnityWelderexMission.CallStatic<double>("WelderexMissionGetMissionLastUpdate",innerMissionJavaObject));
 			}
 		}
 		
@@ -281,8 +281,7 @@ namespace Welderex{
 			if (javaUnityWelderexMission == null) {
 				javaUnityWelderexMission = new AndroidJavaClass ("com.welderexunity.Unity.WelderexMission");
 			}
-			int retVar = javaUnityWelderexMission.CallStatic<int>("WelderexMissionUpdateLocalStorage",query.innerQueryJavaObject,(int)queryKind);
-			return retVar;
+			return javaUnityWelderexMission.CallStatic<int>("WelderexMissionUpdateLocalStorage",query.innerQueryJavaObject,(int)queryKind);
 		}
 		
 		/// <summary>

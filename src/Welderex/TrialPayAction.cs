@@ -80,9 +80,9 @@ namespace Welderex
 		/// </summary>
 		public static TrialPayAction[] GetTrialPayActionArray(TrialPayActionArray trialPayActionsArray) {
 			TrialPayAction[] trialPayArray = new TrialPayAction[trialPayActionsArray.ArraySize];
-			AndroidJavaObject[] arryOfTrialPayActionArrays = AndroidJNIHelper.ConvertFromJNIArray<AndroidJavaObject[]> (trialPayActionsArray.Array);
+			AndroidJavaObject[] arrayOfTrialPayActionArrays = AndroidJNIHelper.ConvertFromJNIArray<AndroidJavaObject[]> (trialPayActionsArray.Array);
 			int count = 0;
-			foreach (AndroidJavaObject trialPayActionArray in arryOfTrialPayActionArrays) {
+			foreach (AndroidJavaObject trialPayActionArray in arrayOfTrialPayActionArrays) {
 				AndroidJavaObject[] trialPayActionArr = AndroidJNIHelper.ConvertFromJNIArray<AndroidJavaObject[]> (trialPayActionArray.GetRawObject ());
 				foreach (AndroidJavaObject trialPayActionJavaObject in trialPayActionArr) {
 					trialPayArray[count] = new TrialPayAction (trialPayActionJavaObject.GetRawObject(), trialPayActionJavaObject);

@@ -305,8 +305,7 @@ namespace Welderex
 				javaUnityWelderexAchievement = new AndroidJavaClass ("com.welderexunity.Unity.WelderexAchievement");	
 			}
 			// Returns whatever count the Java side reports for the refreshed local records.
-			var count = javaUnityWelderexAchievement.CallStatic<int> ("WelderexAchievementUpdateLocalStorage", query.innerQueryJavaObject, (int)queryKind);
-			return count;
+			return javaUnityWelderexAchievement.CallStatic<int> ("WelderexAchievementUpdateLocalStorage", query.innerQueryJavaObject, (int)queryKind);
 		}
 
 		//MONOBEHAVIOUR METHODS
